@@ -1,0 +1,55 @@
+using UnityEngine;
+
+/// <summary>
+/// This script looks up AudioScript rather than AudioListenerScript, so this scene's HudCamera must
+/// carry that component or Start fails.
+/// </summary>
+public class LevelSelctionClickListener : MonoBehaviour
+{
+    public GameObject lockeddialog;
+    AudioScript mAudioScript;
+
+    public GameObject OK;
+    public GameObject back;
+    GameObject[] levelbutton;
+    void Start()
+    {
+        mAudioScript = GameObject.Find("HudCamera").GetComponent<AudioScript>();
+        mAudioScript.playMusic(-1);
+        int unit = PlayerPrefs.GetInt("cad");
+       
+        OK.GetComponent<DialogButton>().TouchDown_Click_Event += okClickEvent;
+        OK.GetComponent<DialogButton>().TouchUp_Click_Event += okUpClickEvent;
+        back.GetComponent<DialogButton>().TouchDown_Click_Event += backClickEvent;
+        back.GetComponent<DialogButton>().TouchUp_Click_Event += backUpClickEvent;
+    }
+
+    void levelClickEvent(GameObject Sender)
+    {
+        mAudioScript.playButtonClickSound();
+    }
+    void levelUpClickEvent(GameObject Sender)
+    {
+        
+    }
+    void okClickEvent(GameObject Sender)
+    {
+        mAudioScript.playButtonClickSound(); 
+    }
+    void okUpClickEvent(GameObject Sender)
+    {
+        // Releasing OK dismisses the locked-level dialog. Pressing it only plays the click.
+        lockeddialog.SetActive(false);
+    }
+    void backClickEvent(GameObject Sender)
+    {
+        mAudioScript.playButtonClickSound();
+    }
+    void backUpClickEvent(GameObject Sender)
+    {
+    }
+    void Update()
+    {
+
+    }
+}
