@@ -47,7 +47,7 @@ public class DeerBahaviour : MonoBehaviour
 	public GameObject eatbtn,eatbar;
 	public bool gotoif=false,oneTimeAttack=true;
 	public Slider slider2;
-	private PlayerJoyStickMouse1 ps;
+	private PlayerJoyStickMouse ps;
 
 	void Start () {
 		eatbtn.SetActive(false);

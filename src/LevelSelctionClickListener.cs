@@ -1,20 +1,19 @@
 using UnityEngine;
 
 /// <summary>
-/// This script looks up AudioScript rather than AudioListenerScript, so this scene's HudCamera must
-/// carry that component or Start fails.
+/// Plays the level selection's sounds through the AudioListenerScript on this scene's HudCamera.
 /// </summary>
 public class LevelSelctionClickListener : MonoBehaviour
 {
     public GameObject lockeddialog;
-    AudioScript mAudioScript;
+    AudioListenerScript mAudioScript;
 
     public GameObject OK;
     public GameObject back;
     GameObject[] levelbutton;
     void Start()
     {
-        mAudioScript = GameObject.Find("HudCamera").GetComponent<AudioScript>();
+        mAudioScript = GameObject.Find("HudCamera").GetComponent<AudioListenerScript>();
         mAudioScript.playMusic(-1);
         int unit = PlayerPrefs.GetInt("cad");
        

@@ -42,7 +42,7 @@ public class deerbehaviorlion : MonoBehaviour {
     public GameObject eatbtn;
     public GameObject eatbar;
     public int intslider;
-    PlayerJoyStickMouse1 ps;
+    PlayerJoyStickMouse ps;
     public bool waitingHealth = true, oneTimeAttack = true;
     void Start()
     {

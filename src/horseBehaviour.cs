@@ -52,7 +52,7 @@ public class horseBehaviour : MonoBehaviour
 	public bool waitingHealth = true;
 	public bool oneTimeAttack = true;
 	public bool gotoif;
-	PlayerJoyStickMouse1 ps;
+	PlayerJoyStickMouse ps;
 
 	// Use this for initialization
 	void Start()

@@ -50,7 +50,7 @@ public class horsebehaviorlion : MonoBehaviour
 	public bool waitingHealth = true;
 	public bool oneTimeAttack = true;
 	public bool gotoif;
-	PlayerJoyStickMouse1 ps;
+	PlayerJoyStickMouse ps;
 
 	// Use this for initialization
 	void Start()
