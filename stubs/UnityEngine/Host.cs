@@ -107,7 +107,12 @@ namespace EngineHost
         // Input for the next frame.
         public static void KeyDown(string key) => Input.keysDown.Add(key);
         public static void KeyUp(string key) => Input.keysUp.Add(key);
-        public static void Touches(params Touch[] touches) => Input.touches.AddRange(touches);
+        /// <summary>Touches for the next frame; as on a device, the mouse position follows the first.</summary>
+        public static void Touches(params Touch[] touches)
+        {
+            Input.touches.AddRange(touches);
+            if (touches.Length > 0) Input.mousePosition = touches[0].position;
+        }
         public static void MouseDown(Vector3 position) { Input.mousePosition = position; Input.mouseDown = true; }
         public static void MouseUp(Vector3 position) { Input.mousePosition = position; Input.mouseUp = true; }
         /// <summary>Clicks the IMGUI button with that label in the next GUI pass.</summary>
