@@ -79,14 +79,9 @@ public class Collisionwithobjects : MonoBehaviour {
 			}
 
 			if (GetComponent<Collider> ().tag.Equals ("FuelTank") || GetComponent<Collider> ().tag.Equals ("Car") || GetComponent<Collider> ().tag.Equals ("AeroPlane")) {
+				// Scored once, by the tagged-object check below.
 				objtoremove = gameObject;
 				Invoke ("destroyObj", 1f);
-				textdisplay.GetComponent<TextMesh> ().text = transform.GetComponent<Collider>().tag + " + " + score.ToString ();
-				StaticVariables.score = StaticVariables.score + score;	
-				GameObject.Find ("Score").GetComponent<TextMesh> ().text = StaticVariables.score + string.Empty;;
-				textdisplay.SetActive (true);
-				StopAllCoroutines ();
-				StartCoroutine (resetText ());
 			}
 
 			if (GetComponent<Collider> ().tag.Equals ("JohnnyPump")) {
