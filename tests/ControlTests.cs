@@ -17,7 +17,7 @@ public class ControlTests : EngineTest
 	static Touch Finger(float dx, float dy, float y = 0.2f) =>
 		new Touch { position = new Vector2(144 + dx, y * 540 + dy), phase = TouchPhase.Moved };
 
-	static GameObject Player(params string[] clips)
+	static GameObject Walker(params string[] clips)
 	{
 		GameObject player = Host.Make("Player");
 		Host.Add<CharacterController>(player);
@@ -29,7 +29,7 @@ public class ControlTests : EngineTest
 	{
 		Hud();
 		Slider("Slider_Energy", 0.5f);
-		GameObject player = Player("idle", "walk", "run2");
+		GameObject player = Walker("idle", "walk", "run2");
 		PlayerJoyStick joystick = Host.Add<PlayerJoyStick>(Stick(y), j => { j.player = player.transform; j.runButton = Host.Make("Run"); });
 		Host.Frame();
 		return joystick;
@@ -101,7 +101,7 @@ public class ControlTests : EngineTest
 	{
 		Hud();
 		Slider("Slider_Energy", 0.5f);
-		GameObject player = Player("Lion_Idle", "Lion_Walk", "Lion_Run");
+		GameObject player = Walker("Lion_Idle", "Lion_Walk", "Lion_Run");
 		var joystick = Host.Add<cyvozarunonlyjoy>(Stick(), j => { j.player = player.transform; j.runButton = Host.Make("Run"); });
 		Host.Frame();
 		Hold(Finger(40, 10), 5);
@@ -128,7 +128,7 @@ public class ControlTests : EngineTest
 	static PlayerJoyStickMouse MouseStick()
 	{
 		Hud();
-		GameObject player = Player("Lion_Idle", "Lion_Run");
+		GameObject player = Walker("Lion_Idle", "Lion_Run");
 		var joystick = Host.Add<PlayerJoyStickMouse>(Stick(), j => j.player = player.transform);
 		Host.Frame();
 		return joystick;

@@ -20,7 +20,7 @@ public class HudTests : EngineTest
 		Host.RunFor(5f);
 		Assert.Equal(0f, Vector3.Distance(new Vector3(0, 1.5f, -6), camera.transform.position), 2);
 		Vector3 looking = camera.transform.TransformDirection(Vector3.forward);
-		Assert.Equal(1f, Vector3.Dot(looking, (target.transform.position - camera.transform.position).normalized), 3);
+		Assert.Equal(0f, Vector3.Distance(looking, (target.transform.position - camera.transform.position).normalized), 3);
 	}
 
 	[Fact]

@@ -48,8 +48,6 @@ namespace UnityEngine
         public Transform transform { get; }
         public GameObject gameObject => this;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name, params Type[] components) : this(name, true, components) { }
 
         internal GameObject(string name, bool inScene, params Type[] types)
@@ -81,10 +79,8 @@ namespace UnityEngine
 
         public Component AddComponent(Type type) => Host.Attach(this, (Component)Activator.CreateInstance(type), null);
 
-        public void SendMessage(string methodName) => SendMessage(methodName, null);
-
         /// <summary>Calls the method, public or not, on every MonoBehaviour of the object.</summary>
-        public void SendMessage(string methodName, object value)
+        public void SendMessage(string methodName, object value = null)
         {
             if (!Host.Send(this, methodName, value))
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
@@ -105,7 +101,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public void SendMessage(string methodName) => gameObject.SendMessage(methodName);
-        public void SendMessage(string methodName, object value) => gameObject.SendMessage(methodName, value);
     }
 
     public class Behaviour : Component

@@ -1,5 +1,4 @@
 // Engine stand-in: the UI widgets, the navigation agent, and the engine namespaces that src/ imports.
-using EngineHost;
 
 namespace UnityEngine.UI
 {
