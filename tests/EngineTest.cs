@@ -79,7 +79,7 @@ public abstract class EngineTest
 		"idle", "run", "walk", "walk2", "Walk", "lopp Sleep", "swim", "death", "Death", "die", "attack", "Attack",
 		"attackNail", "biteHigh", "TuskComboAttack", "idleLookAround", "Stund Up", "Fight Idle", "Take 001",
 		"Lion_Howl", "Lion_Idle", "Lion_Walk", "Lion_Run", "Lion_Attack_Start", "horse_looking_around",
-		"horse_trot", "getHit", "horse_kick",
+		"horse_trot", "getHit", "horse_kick", "Lion_Eat",
 	}.Select(name => (name, 1f)).ToArray();
 
 	protected static GameObject Player;

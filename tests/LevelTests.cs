@@ -150,31 +150,18 @@ public class LevelTests : EngineTest
 		Assert.False(level.faceCamera.enabled);
 	}
 
-	static AttackButtonScript TigerButtons()
+	/// <summary>The attack buttons with the meters that they find by name; Wire gives the player every clip.</summary>
+	static T Buttons<T>() where T : Component, new()
 	{
 		Hud();
 		Slider("Slider", 0.5f);
-		Slider eatMeter = Slider("Slider_eat");
-		GameObject player = Host.Make("Player");
-		Clips(player, ("Take 001", 1f), ("idle", 2f));
-		AttackButtonScript buttons = Host.Add<AttackButtonScript>(Host.Make("Buttons"), b =>
-		{
-			b.Player = player;
-			b.AttackButton = Button("Attack");
-			b.eatbutton = Button("Eat");
-			b.Skip = Button("Skip");
-			b.slider2 = eatMeter;
-			b.attack = Host.Make("AttackHolder");
-			b.SideCamera = Host.Make("SideCamera");
-			b.MainCamera = Host.Make("MainCamera");
-			b.Controls = Host.Make("Controls");
-			b.runbut = Host.Make("Run");
-			b.pauseobj = Host.Make("PausePanel");
-			b.sliderhidden = Host.Make("EatMeter");
-		});
+		Slider("Slider_eat");
+		T buttons = Host.Add<T>(Host.Make("Buttons"), Wire);
 		Host.Frame();
 		return buttons;
 	}
+
+	static AttackButtonScript TigerButtons() => Buttons<AttackButtonScript>();
 
 	[Fact]
 	public void TigerAttackPlaysTheClipAndSoundThenIdles()
@@ -260,27 +247,7 @@ public class LevelTests : EngineTest
 	static attackbuttonscriptlion LionButtons(string level)
 	{
 		Host.LoadLevel(level);
-		Hud();
-		Slider("Slider", 0.5f);
-		Slider eatMeter = Slider("Slider_eat");
-		GameObject player = Host.Make("Player");
-		Clips(player, ("attackNail", 1f), ("Lion_Attack_Start", 1f), ("attack", 1f), ("Lion_Eat", 2f), ("Lion_Idle", 2f));
-		attackbuttonscriptlion buttons = Host.Add<attackbuttonscriptlion>(Host.Make("Buttons"), b =>
-		{
-			b.Player = player;
-			b.AttackButton = Button("Attack");
-			b.eatbutton = Button("Eat");
-			b.Skip = Button("Skip");
-			b.slider2 = eatMeter;
-			b.attack = Host.Make("AttackHolder");
-			b.SideCamera = Host.Make("SideCamera");
-			b.MainCamera = Host.Make("MainCamera");
-			b.Controls = Host.Make("Controls");
-			b.pauseobj = Host.Make("PausePanel");
-			b.sliderhidden = Host.Make("EatMeter");
-		});
-		Host.Frame();
-		return buttons;
+		return Buttons<attackbuttonscriptlion>();
 	}
 
 	[Fact]
@@ -338,7 +305,6 @@ public class LevelTests : EngineTest
 		Host.Run(75);
 		Assert.Equal(0.8f, buttons.slider.value, 3);
 		Assert.False(buttons.eatbutton.activeSelf || buttons.sliderhidden.activeSelf);
-		Host.RunFor(1f);
 		Assert.True(player.IsPlaying("Lion_Idle"));
 
 		buttons.Skip.SetActive(true);
