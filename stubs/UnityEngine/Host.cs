@@ -57,11 +57,11 @@ namespace EngineHost
         /// <summary>Empties the scene and puts time, input, settings and records back to a fresh start.</summary>
         public static void Reset()
         {
-            foreach (GameObject o in objects.ToList()) Kill(o);
-            routines.Clear(); invokes.Clear(); destroys.Clear(); clicks.Clear();
+            ClearScene();
+            clicks.Clear();
             Scenes.Clear(); BuildOrder.Clear(); LevelsLoaded.Clear(); Played.Clear();
             OpenedUrls.Clear(); Windows.Clear(); Logs.Clear();
-            pendingLevel = null; Vibrations = 0; clock = unscaledClock = 0; frame = 0;
+            Vibrations = 0; clock = unscaledClock = 0; frame = 0;
             PlayerPrefs.DeleteAll();
             Time.timeScale = 1f; Time.deltaTime = 0; Time.time = Time.unscaledTime = Time.timeSinceLevelLoad = 0;
             AudioListener.pause = false;
@@ -93,15 +93,21 @@ namespace EngineHost
         /// <summary>Loads a level now, as a level load does at the end of a frame.</summary>
         public static void LoadLevel(string name)
         {
-            foreach (GameObject o in objects.ToList()) Kill(o);
-            routines.Clear(); invokes.Clear(); destroys.Clear();
-            pendingLevel = null;
+            ClearScene();
             if (!BuildOrder.Contains(name)) BuildOrder.Add(name);
             Application.loadedLevelName = name;
             Application.loadedLevel = BuildOrder.IndexOf(name);
             Time.timeSinceLevelLoad = 0;
             LevelsLoaded.Add(name);
             if (Scenes.TryGetValue(name, out Action build)) build();
+        }
+
+        /// <summary>Destroys every object and drops what was pending for them.</summary>
+        static void ClearScene()
+        {
+            foreach (GameObject o in objects.ToList()) Kill(o);
+            routines.Clear(); invokes.Clear(); destroys.Clear();
+            pendingLevel = null;
         }
 
         // Input for the next frame.
@@ -121,7 +127,6 @@ namespace EngineHost
         // Events the engine sends to an object.
         public static void Press(GameObject target) => Send(target, "OnMouseDown", null);
         public static void Release(GameObject target) => Send(target, "OnMouseUp", null);
-        public static void Tap(GameObject target) { Press(target); Release(target); }
         /// <summary>Sends OnTriggerEnter, OnTriggerStay or OnTriggerExit for phase "Enter", "Stay" or "Exit".</summary>
         public static void Trigger(GameObject target, Collider other, string phase = "Enter") => Send(target, "OnTrigger" + phase, other);
         public static void Collide(GameObject target, Collider other) => Send(target, "OnCollisionEnter", new Collision(other));
