@@ -39,6 +39,8 @@ public class Compltt : MonoBehaviour {
         Application.LoadLevel(0);
         puasepanel.SetActive(false);
         AudioListener.pause = false;
+        // The panels show while time is frozen, and the loading screen waits on scaled time.
+        Time.timeScale = 1.0F;
 
         
 

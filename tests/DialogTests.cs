@@ -171,7 +171,7 @@ public class DialogTests : EngineTest
 		Host.Release(fail.restart);
 		Assert.False(fail.PauseObj.activeSelf || fail.Controls.activeSelf);
 		Assert.Equal(1f, Time.timeScale);
-		Host.Frame();
+		Host.Run(2);
 		Assert.Equal(new[] { "Level2", "Level2" }, Host.LevelsLoaded);
 	}
 
@@ -232,7 +232,9 @@ public class DialogTests : EngineTest
 	[Fact]
 	public void CompletePanelMainMenuAndRestartLoadLevels()
 	{
-		Host.BuildOrder.Add("MainMenuScene");
+		// Level 0 is the loading screen, which opens the menu on scaled time.
+		Host.BuildOrder.Add("Loading");
+		Host.Scenes["Loading"] = () => Host.Add<LoadingScript>(Host.Make("Loading"));
 		InLevel();
 		Compltt panels = Panels();
 		Time.timeScale = 0;
@@ -241,16 +243,19 @@ public class DialogTests : EngineTest
 		Assert.False(panels.Completepanel.activeSelf || panels.Fail.activeSelf || panels.puasepanel.activeSelf);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(AudioListener.pause);
-		Host.Frame();
+		Host.Run(2);
 		Assert.Equal(new[] { "Level2", "Level2" }, Host.LevelsLoaded);
 
 		panels = Panels();
+		Time.timeScale = 0;
 		AudioListener.pause = true;
 		panels.MainMenuu();
 		Assert.False(panels.Completepanel.activeSelf || panels.Fail.activeSelf || panels.puasepanel.activeSelf);
 		Assert.False(AudioListener.pause);
 		Assert.Equal(new[] { 0 }, ConsoliAds.Instance.Interstitials);
 		Host.Frame();
+		Assert.Equal("Loading", Application.loadedLevelName);
+		Host.RunFor(1.6f);
 		Assert.Equal("MainMenuScene", Application.loadedLevelName);
 	}
 

@@ -236,8 +236,12 @@ public class HealthSoundTests : EngineTest
 		Collider side = Side();
 		Collisionwithobjects wall = Prop("Wall");
 		Host.Collide(wall.gameObject, side);
+		Host.Collide(wall.gameObject, side);
 		Assert.NotNull(GameObject.Find("wallhit(Clone)"));
+		GameObject.Find("wallhit(Clone)").name = "used";
+		Assert.Null(GameObject.Find("wallhit(Clone)"));
 		Assert.False(wall.GetComponent<Collider>().enabled);
+		Assert.Equal(50, StaticVariables.score);
 		Host.RunFor(1.4f);
 		Assert.Equal("Wall + 50", wall.textdisplay.GetComponent<TextMesh>().text);
 		Host.RunFor(0.2f);

@@ -128,8 +128,16 @@ namespace EngineHost
         public static void Press(GameObject target) => Send(target, "OnMouseDown", null);
         public static void Release(GameObject target) => Send(target, "OnMouseUp", null);
         /// <summary>Sends OnTriggerEnter, OnTriggerStay or OnTriggerExit for phase "Enter", "Stay" or "Exit".</summary>
-        public static void Trigger(GameObject target, Collider other, string phase = "Enter") => Send(target, "OnTrigger" + phase, other);
-        public static void Collide(GameObject target, Collider other) => Send(target, "OnCollisionEnter", new Collision(other));
+        public static void Trigger(GameObject target, Collider other, string phase = "Enter")
+        {
+            if (Touching(target, other)) Send(target, "OnTrigger" + phase, other);
+        }
+        public static void Collide(GameObject target, Collider other)
+        {
+            if (Touching(target, other)) Send(target, "OnCollisionEnter", new Collision(other));
+        }
+        /// <summary>As in the engine, no contact reaches or comes from a collider that is turned off.</summary>
+        static bool Touching(GameObject target, Collider other) => target.GetComponent<Collider>()?.enabled != false && other.enabled;
 
         /// <summary>Runs one frame of the given unscaled length.</summary>
         public static void Frame(float seconds = 1f / 60)
