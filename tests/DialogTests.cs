@@ -171,7 +171,7 @@ public class DialogTests : EngineTest
 		Host.Release(fail.restart);
 		Assert.False(fail.PauseObj.activeSelf || fail.Controls.activeSelf);
 		Assert.Equal(1f, Time.timeScale);
-		Host.Run(2);
+		Host.Frame();
 		Assert.Equal(new[] { "Level2", "Level2" }, Host.LevelsLoaded);
 	}
 
