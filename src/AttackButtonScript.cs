@@ -233,14 +233,15 @@ public class AttackButtonScript : MonoBehaviour
 			sliderhidden.SetActive (false);
 		}
 
-		// The space key sets the same attack flags and half time scale for keyboard play, but it
-		// does not start Normalizing.
+		// The space key sets the same attack flags and half time scale for keyboard play, and
+		// Normalizing brings time back after the clip.
 		if (Input.GetKeyDown ("space")) 
 		{
 			Player.GetComponent<Animation>().Play ("Take 001");
 			StaticVariables.CrocodileHealth = false;
 			StaticVariables.TigerAttack = true;
 			Time.timeScale = .5f;
+			StartCoroutine(Normalizing());
 		}
 	}
 	

@@ -211,7 +211,7 @@ public class AudioListenerScript : MonoBehaviour
             }
             else if (animation == 8)    //swim sound
             {
-                if (waterSplashSource.isPlaying)
+                if (!waterSplashSource.isPlaying)
                 {
                     waterSplashSource.Play();
                 }
@@ -226,7 +226,7 @@ public class AudioListenerScript : MonoBehaviour
             
             else if (animation == 11)    //leopard death sound
             {
-                if (HowlingSource.isPlaying)
+                if (!HowlingSource.isPlaying)
                 {
                     HowlingSource.Play();
                 }

@@ -78,6 +78,11 @@ public class CheetahBehaviour : MonoBehaviour
 			temp = temp /1000;
 			if(temp < 0) Red.SetActive(false);
 			Red.transform.localScale = new Vector3(temp, 0.1f, 0.1f);
+			// A hit holds off the next bite; where no bite has re-armed it yet, it re-arms here.
+			if (isBite)
+			{
+				Invoke("BiteAgain", 4);
+			}
 			isBite = false;
 			if(Health <= 0)
 			{
@@ -168,14 +173,16 @@ public class CheetahBehaviour : MonoBehaviour
 	}
 	System.Collections.IEnumerator Normalizing()
 	{
-		StaticVariables.isDeathAppear = false;
 		yield return new WaitForSeconds(Source.GetComponent<Animation>()["attack"].length);
+		StaticVariables.isDeathAppear = false;
 			
 		Time.timeScale = 1f;
 		SideCamera.SetActive (false);
 		MainCamera.SetActive (true);
 		Bars.SetActive (true);
 		Controls.SetActive (true);
+		Skip.SetActive (false);
+		AttackButton.SetActive (true);
 		Source.GetComponent<Animation>().Play ("idle");
 	}
 }

@@ -19,10 +19,9 @@ public class Collisionwithobjects : MonoBehaviour {
 	private AudioSource hitSound;
 	public AudioClip hitClip;
 	/// <summary>
-	/// Shared by every instance, so destroyObj removes whichever object was stored last, not
-	/// necessarily this one.
+	/// The object that destroyObj removes: this one, so each prop hit goes after its own second.
 	/// </summary>
-	private static GameObject objtoremove;
+	private GameObject objtoremove;
 
 	private GameObject Blood;
 	private GameObject wallhit;
@@ -72,14 +71,18 @@ public class Collisionwithobjects : MonoBehaviour {
 
 			// The hit sound plays only for non-animal objects, and only while effects are on and
 			// the game is neither over nor paused.
-			if (StaticVariables.iseffects && !StaticVariables.isGameOver && !StaticVariables.game_Pause && !transform.GetComponent <Collider>().tag.Equals("Deer") && !transform.GetComponent <Collider>().tag.Equals ("Dog") && !transform.GetComponent <Collider>().tag.Equals ("Sheep") && !transform.GetComponent <Collider>().tag.Equals ("Wolf") && !transform.GetComponent <Collider>().tag.Equals ("Hen")) {
+			if (StaticVariables.iseffects && !StaticVariables.isGameOver && !StaticVariables.game_Pause && !transform.GetComponent <Collider>().tag.Equals("Deer") && !transform.GetComponent <Collider>().tag.Equals ("Dog") && !transform.GetComponent <Collider>().tag.Equals ("Sheep") && !transform.GetComponent <Collider>().tag.Equals ("Wolf") && !transform.GetComponent <Collider>().tag.Equals ("Hen") && !transform.GetComponent <Collider>().tag.Equals ("Horse")) {
 				if (hitSound != null) {
 					hitSound.Play();
 				}
 			}
 
 			if (GetComponent<Collider> ().tag.Equals ("FuelTank") || GetComponent<Collider> ().tag.Equals ("Car") || GetComponent<Collider> ().tag.Equals ("AeroPlane")) {
-				// Scored once, by the tagged-object check below.
+				// Scored once, by the tagged-object check below; later bumps before it goes add nothing.
+				if (!doublecollision) {
+					return;
+				}
+				doublecollision = false;
 				objtoremove = gameObject;
 				Invoke ("destroyObj", 1f);
 			}
@@ -103,8 +106,12 @@ public class Collisionwithobjects : MonoBehaviour {
 				fireworks = (GameObject)Instantiate (Resources.Load ("Fireworks"),transform.position,transform.rotation);
 
 			} else if (GetComponent<Collider> ().tag.Equals ("Sheep") || GetComponent<Collider> ().tag.Equals ("Hen") || GetComponent<Collider> ().tag.Equals ("Wolf") || GetComponent<Collider> ().tag.Equals ("Horse") || GetComponent<Collider> ().tag.Equals ("Deer") || GetComponent<Collider> ().tag.Equals ("Dog")) {
+				// An animal scores on the first hit only, and stays in the scene for 9 seconds after it.
+				if (!doublecollision) {
+					return;
+				}
+				doublecollision = false;
 				Debug.Log ("Deer Collider");
-				// An animal stays in the scene for 9 seconds after the player hits it.
 				GameObject.Destroy (gameObject, 9f);
 			}
 			// Any tagged object scores while the game is running. The floating text reads "tag +

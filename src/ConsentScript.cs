@@ -7,9 +7,9 @@ public class ConsentScript : MonoBehaviour {
 	void Start () {
 		dialog.SetActive (showConsent ());
 		// Until the dialog has been answered, the game stays frozen behind it and advertising does
-		// not start.
+		// not start. Once seen, advertising starts with the consent that was stored, if any.
 		if (!showConsent ()) {
-			ConsoliAds.Instance.initialize(true);
+			ConsoliAds.Instance.initialize(getuserconsent ());
 			Debug.Log("Initailizing Consoli...");
 			AudioListener.pause = false;
 			Time.timeScale = 1.0F;

@@ -69,6 +69,10 @@ public class CrocodileBehaviour : MonoBehaviour
 				Red.SetActive(false);
 			}
 			Red.transform.localScale=new Vector3(temp,1,1);
+			// A hit holds off the next bite; where no bite has re-armed it yet, it re-arms here.
+			if(isBite){
+				Invoke("BiteAgain",4);
+			}
 			isBite=false;
 
 			if(Health<=0){
@@ -145,9 +149,8 @@ public class CrocodileBehaviour : MonoBehaviour
 
 	IEnumerator Normalizing()
 	{
-		StaticVariables.isDeathAppear = false;
-
 		yield return new WaitForSeconds(Source.GetComponent<Animation>()["attack"].length);
+		StaticVariables.isDeathAppear = false;
 
 		Time.timeScale = 1;
 		SideCamera.SetActive(false);

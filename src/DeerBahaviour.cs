@@ -195,7 +195,14 @@ public class DeerBahaviour : MonoBehaviour
 			transform.position=new Vector3(DeerPos[i].position.x,DeerPos[i].position.y,DeerPos[i].position.z);
 			this.gameObject.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled=true;
 			isNavMesh=false;
+			// The next deer starts with a full red bar.
+			Health=0.741129f;
 
+		}
+		else{
+			// Too far for a catch: the deer goes on fleeing, and no later attack counts as one.
+			isNavMesh=false;
+			isDeerDeath=false;
 		}
 	}
 

@@ -26,9 +26,9 @@ public class ElephantBehavior : MonoBehaviour {
 		float dist = Vector3.Distance(Source.transform.position, gameObject.transform.position);
 
 		// isDeerDeath is set on trigger entry and cleared on the first frame the attack plays, so
-		// each entry counts as one hit.
+		// each entry counts as one hit. A dead elephant (Health 0) takes no more hits.
 		if (Source.GetComponent<Animation>().IsPlaying("attackNail")) {
-			if (isDeerDeath) {
+			if (isDeerDeath && Health > 0) {
 				isDeerDeath = false;
 				Health = Health - 25;
 				if (Health <= 0) {
@@ -39,7 +39,8 @@ public class ElephantBehavior : MonoBehaviour {
 			}
 		}
 
-		if (dist < 8) {
+		// Only a living elephant turns on the player and tusks, so the death clip plays out.
+		if (dist < 8 && Health > 0) {
 			iTween.LookTo(gameObject, Source.transform.position, 2);
 			gameObject.GetComponent<Animation>().Play("TuskComboAttack");
 		}
@@ -68,7 +69,7 @@ public class ElephantBehavior : MonoBehaviour {
 	}
 	void OnTriggerExit(Collider other) {
 		
-		if (other.GetComponent<Collider>().tag == "Player") {
+		if (other.GetComponent<Collider>().tag == "Player" && Health > 0) {
 			gameObject.GetComponent<Animation>().Play("idle");
 			isDeerDeath = false;
 		}

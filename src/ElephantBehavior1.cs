@@ -27,7 +27,8 @@ public class ElephantBehavior1 : MonoBehaviour {
 		float dist = Vector3.Distance(Source.transform.position, gameObject.transform.position);
 		
 		if (Source.GetComponent<Animation>().IsPlaying("attackNail")) {
-			if (isDeerDeath) {
+			// A dead elephant takes no more hits, so its death runs once.
+			if (isDeerDeath && DeathTrue == false) {
 				isDeerDeath = false;
 				Health = Health - 25;
 				if (Health <= 0) {

@@ -135,7 +135,8 @@ public class ElephantMovement : MonoBehaviour {
 			isDeerRun = false;
 		}
 		
-		if (dist > 10 && dist <= 30) {
+		// A dead elephant (stopper false) neither walks here nor below.
+		if (dist > 10 && dist <= 30 && stopper == true) {
 			gameObject.GetComponent<Animation>().Play("walk");
 			isDeerRun = true;
 			transform.LookAt(Source.transform);
@@ -166,7 +167,7 @@ public class ElephantMovement : MonoBehaviour {
 			noidle = false;
 			
 		}
-		if (isDeerRun == true) {
+		if (isDeerRun == true && stopper == true) {
 			
 			GetComponent<UnityEngine.AI.NavMeshAgent>().destination = EnemyHuntPos.transform.position;
 			
@@ -277,9 +278,10 @@ public class ElephantMovement : MonoBehaviour {
 		// Slow motion makes WaitForSeconds run longer in real time. At 0.08 a 2-second death clip
 		// takes 25 seconds.
 		Time.timeScale = 0.08f;
-		// The collider is off so the carcass takes no hits until it respawns.
+		// The collider is off so the carcass takes no hits until it respawns, the agent so it stays put.
 		gameObject.GetComponent<Collider>().enabled = false;
 		gameObject.GetComponent<Collider>().isTrigger = false;
+		gameObject.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = false;
 		yield return new WaitForSeconds(gameObject.GetComponent<Animation> () ["death"].length);
 		CompletePanel.SetActive(true);
 		ConsoliAds.Instance.ShowInterstitial(3);
@@ -293,8 +295,8 @@ public class ElephantMovement : MonoBehaviour {
 		gameObject.transform.rotation = Quaternion.Euler(new Vector3 (0f, 0f, 90f));
 		eatbtn.SetActive (true);
 		eatbar.SetActive(true);
-		// The eat window lasts 9 seconds, then the elephant respawns at DeerPos[i] with the bar
-		// reset to 0.74.
+		// The eat window lasts 9 seconds, then the elephant respawns upright at DeerPos[i], moved
+		// before its agent is back on, with the bar reset to 0.74 and its red fill shown.
 		yield return new WaitForSeconds (9f);
 		eatbtn.SetActive (false);
 		eatbar.SetActive (false);
@@ -302,9 +304,11 @@ public class ElephantMovement : MonoBehaviour {
 		stopper = true;
 		gameObject.GetComponent<Collider>().enabled = true;
 		gameObject.GetComponent<Collider>().isTrigger = true;
-		gameObject.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled =true ;
 		transform.position = new Vector3 (DeerPos[i].position.x, DeerPos[i].position.y, DeerPos[i].position.z );
+		gameObject.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled =true ;
+		gameObject.transform.rotation = Quaternion.Euler(new Vector3 (0f, 0f, 0f));
 		slider.value = 0.74f;
+		Red.SetActive(true);
 	}
 	
 	

@@ -33,9 +33,9 @@ public class HealthBarManager : MonoBehaviour {
 	}
 
 	void Update(){
-		// A forX flag is raised by the damage method that emptied the bar. It is cleared here, so
-		// the fail sequence starts once.
-		if (slider.value <= 0 && forelep == true) {
+		// A forX flag is raised by the damage method that emptied the bar. It is cleared here, and
+		// none acts once the red sign shows, so the fail sequence starts once.
+		if (slider.value <= 0 && forelep == true && !redsign.activeSelf) {
 			forelep = false;
 			frontcam.SetActive (true);
 			elephent.SetActive (false);
@@ -46,7 +46,7 @@ public class HealthBarManager : MonoBehaviour {
 			mAudioScript.playMusic (111);
 			StartCoroutine (endtime ());
 		}
-		if (slider.value <= 0 && fortig == true) {
+		if (slider.value <= 0 && fortig == true && !redsign.activeSelf) {
 			fortig = false;
 			frontcam.SetActive (true);
 			tiger.SetActive (false);
@@ -56,7 +56,7 @@ public class HealthBarManager : MonoBehaviour {
 			lion.GetComponent<Animation> ().Play ("Lion_Howl");
 			StartCoroutine (endtime ());
 		}
-		if (slider.value <= 0 && forhor == true) {
+		if (slider.value <= 0 && forhor == true && !redsign.activeSelf) {
 			forhor = false;
 			frontcam.SetActive (true);
 			horse.SetActive (false);
@@ -66,7 +66,7 @@ public class HealthBarManager : MonoBehaviour {
 			mAudioScript.playMusic (111);
 			StartCoroutine (endtime ());
 		}
-		if (slider.value <= 0 && forzeb == true) {
+		if (slider.value <= 0 && forzeb == true && !redsign.activeSelf) {
 			forzeb = false;
 			frontcam.SetActive (true);
 			zebra.SetActive (false);
@@ -76,7 +76,7 @@ public class HealthBarManager : MonoBehaviour {
 			mAudioScript.playMusic (111);
 			StartCoroutine (endtime ());
 		}
-		if (slider.value <= 0 && forwol == true) {
+		if (slider.value <= 0 && forwol == true && !redsign.activeSelf) {
 			forwol = false;
 			frontcam.SetActive (true);
 			wolf.SetActive (false);
@@ -244,7 +244,8 @@ public class HealthBarManager : MonoBehaviour {
 		runbutton.SetActive(false);
 		redsign.SetActive (true);
 		lastimage.SetActive(false);
-		yield return new WaitForSeconds(lion.GetComponent<Animation> () ["Lion_Howl"].length);
+		// The howl plays at half speed, so it lasts its length divided by that speed.
+		yield return new WaitForSeconds(lion.GetComponent<Animation> () ["Lion_Howl"].length / lion.GetComponent<Animation> () ["Lion_Howl"].speed);
 		// Time stops before the fail panel appears. The fail-screen buttons restore timeScale.
 		Time.timeScale = 0f;
 		ConsoliAds.Instance.ShowInterstitial(3);

@@ -59,9 +59,9 @@ public class HealthBarManagerTiger : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Each block clears its own for* flag before acting, so the failure sequence starts once
-        // per flag and not on every frame while the bar stays at zero.
-        if (slider.value <= 0 && forelep == true)
+        // Each block clears its own for* flag before acting, and none acts once the red sign shows,
+        // so the failure sequence starts once and not again for a later hit on the empty bar.
+        if (slider.value <= 0 && forelep == true && !redsign.activeSelf)
         {
             forelep = false;
             frontcam.SetActive(true);
@@ -70,7 +70,7 @@ public class HealthBarManagerTiger : MonoBehaviour
             mAudioScript.playMusic(111);
             StartCoroutine(endtime());
         }
-        if (slider.value <= 0 && forlin == true)
+        if (slider.value <= 0 && forlin == true && !redsign.activeSelf)
         {
             forlin = false;
             frontcam.SetActive(true);
@@ -80,7 +80,7 @@ public class HealthBarManagerTiger : MonoBehaviour
             StartCoroutine(endtime());
 
         }
-        if (slider.value <= 0 && fortig == true)
+        if (slider.value <= 0 && fortig == true && !redsign.activeSelf)
         {
             fortig = false;
             frontcam.SetActive(true);
@@ -90,7 +90,7 @@ public class HealthBarManagerTiger : MonoBehaviour
             lion.GetComponent<Animation>().Play("idle");
             StartCoroutine(endtime());
         }
-        if (slider.value <= 0 && forhor == true)
+        if (slider.value <= 0 && forhor == true && !redsign.activeSelf)
         {
             forhor = false;
             frontcam.SetActive(true);
@@ -100,7 +100,7 @@ public class HealthBarManagerTiger : MonoBehaviour
             mAudioScript.playMusic(111);
             StartCoroutine(endtime());
         }
-        if (slider.value <= 0 && forzeb == true)
+        if (slider.value <= 0 && forzeb == true && !redsign.activeSelf)
         {
             forzeb = false;
             frontcam.SetActive(true);
@@ -112,7 +112,7 @@ public class HealthBarManagerTiger : MonoBehaviour
 
 
         }
-        if (slider.value <= 0 && forwol == true)
+        if (slider.value <= 0 && forwol == true && !redsign.activeSelf)
         {
             forwol = false;
             frontcam.SetActive(true);
@@ -263,7 +263,7 @@ public class HealthBarManagerTiger : MonoBehaviour
         }
         if (slider.value <= 0)
         {
-            fortig = true;
+            forlin = true;
         }
     }
     void HealthManager()
@@ -306,7 +306,7 @@ public class HealthBarManagerTiger : MonoBehaviour
     IEnumerator NormalizingLion()
     {
 
-        yield return new WaitForSeconds(tiger.GetComponent<Animation>()["Lion_Attack_Start"].length);
+        yield return new WaitForSeconds(lion.GetComponent<Animation>()["Lion_Attack_Start"].length);
         lin = true;
     }
     IEnumerator NormalizingWolf()

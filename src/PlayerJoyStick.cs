@@ -16,6 +16,7 @@ public class PlayerJoyStick : MonoBehaviour {
 	public GameObject MainCamera;
 	private float speed = 1.0f;
 	public float playerSpeed = 0.5f;
+	private float walkSpeed;
 	public float maxJoyDelta = 0.05f;
 	private int touchToWatch = -1;
 	private bool isMovingBackWard;
@@ -45,6 +46,7 @@ public class PlayerJoyStick : MonoBehaviour {
 		
 		joyTrans = transform;
 		joystickOrigionalpos = transform.position;
+		walkSpeed = playerSpeed;
 		controller = player.gameObject.GetComponent<CharacterController> ();
 
 		AnimationClipsIdle = new string[] { "idle", "idle", "idle"};	
@@ -87,12 +89,12 @@ public class PlayerJoyStick : MonoBehaviour {
 				{
 					if(GetComponent<GUITexture>() != null)
 					{
-						// Keeps the index of the first touch over the joystick texture; other
+						// Keeps the finger of the first touch over the joystick texture; other
 						// touches are ignored until every finger lifts.
 						if((GetComponent<GUITexture>()).HitTest(Input.GetTouch(i).position))
 						{
 							isJoyStickTouched = true;
-							touchToWatch = i;
+							touchToWatch = Input.GetTouch(i).fingerId;
 							break;
 						}
 					}
@@ -127,8 +129,17 @@ public class PlayerJoyStick : MonoBehaviour {
 	
 	Vector3 moveJoyStick()
 	{
-		float cX = Input.GetTouch(touchToWatch).position.x / Screen.width;
-		float cY = Input.GetTouch(touchToWatch).position.y / Screen.height;
+		// The watched finger keeps its id while other fingers come and go, though its index moves.
+		Vector2 touch = Input.GetTouch(0).position;
+		for(int i = 0; i < Input.touchCount; i++)
+		{
+			if(Input.GetTouch(i).fingerId == touchToWatch)
+			{
+				touch = Input.GetTouch(i).position;
+			}
+		}
+		float cX = touch.x / Screen.width;
+		float cY = touch.y / Screen.height;
 		
 		// Touch and knob positions are both in normalized screen units, and the offset from the
 		// rest position is clamped to maxJoyDelta (0.05 by default).
@@ -199,6 +210,8 @@ public class PlayerJoyStick : MonoBehaviour {
 	}
 	public void runWalkAnim(int animIndexX)
 	{
+		// Walking and backing up move at the walk speed; only running raises it.
+		playerSpeed = walkSpeed;
 		if(animIndexX == 1)
 		{
 			mAudioScript.playMusic (-100);
@@ -207,7 +220,6 @@ public class PlayerJoyStick : MonoBehaviour {
 		}
 		else if(animIndexX == 2 && isrunning)
 		{
-			// From here on playerSpeed stays 7, because nothing in this class lowers it.
 			playerSpeed = 7.0f;
 			player.GetComponent<Animation>()["run2"].speed =  2.0f;
 			player.GetComponent<Animation>().Play(AnimationClipsWalk[animIndexX]);

@@ -82,6 +82,8 @@ public class PlayerJoyStickMouse : MonoBehaviour {
 		}
 		else
 		{
+			// Off a phone the pointer is the mouse.
+			TouchPosition = Input.mousePosition;
 			if(Input.GetMouseButtonDown(0)){
 				if(GetComponent<GUITexture>() != null)
 				{
@@ -100,7 +102,8 @@ public class PlayerJoyStickMouse : MonoBehaviour {
 		
 		if(isJoyStickTouched) 
 		{
-			if(Input.mousePosition.x < Screen.width / 4)
+			// The joystick's own pointer: on a phone the finger on the texture, not the first touch.
+			if(TouchPosition.x < Screen.width / 4)
 			{
 				joyTrans.position = moveJoyStick();
 				moveHorseWithRotation();
@@ -180,9 +183,12 @@ public class PlayerJoyStickMouse : MonoBehaviour {
 	{
 		if(animIndexX == 1)
 		{
-			// The speed is set on the shared Lion_Run state, so it also applies whenever index 0
-			// later plays the same clip.
+			// The speed is set on the shared Lion_Run state, so index 0 sets it back to walk.
 			player.GetComponent<Animation>()["Lion_Run"].speed =  5.0f;
+		}
+		else
+		{
+			player.GetComponent<Animation>()["Lion_Run"].speed =  1.0f;
 		}
 		player.GetComponent<Animation>().Play(AnimationClipsWalk[animIndexX]);
 	}

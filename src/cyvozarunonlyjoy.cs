@@ -19,6 +19,7 @@ public class cyvozarunonlyjoy : MonoBehaviour
 
     private float speed = 1f;
     public float playerSpeed = 0.5f;
+    private float walkSpeed;
     public float maxJoyDelta = 0.05f;
 
     private Vector3 joyDelta;
@@ -46,6 +47,7 @@ public class cyvozarunonlyjoy : MonoBehaviour
         slider.interactable = false;
         joyTrans = transform;
         joystickOrigionalpos = transform.position;
+        walkSpeed = playerSpeed;
         controller = player.gameObject.GetComponent<CharacterController>();
 
         AnimationClipsIdle = new string[] { "Lion_Idle", "Lion_Idle", "Lion_Idle"};
@@ -113,7 +115,8 @@ public class cyvozarunonlyjoy : MonoBehaviour
                         if (GetComponent<GUITexture>().HitTest(Input.GetTouch(i).position))
                         {
                             isJoyStickTouched = true;
-                            touchToWatch = i;
+                            // The finger's id, which stays while other fingers come and go.
+                            touchToWatch = Input.GetTouch(i).fingerId;
                             break;
                         }
                     }
@@ -158,8 +161,16 @@ public class cyvozarunonlyjoy : MonoBehaviour
     {
         // The touch is turned into a 0–1 screen fraction, so the stick's position is in the same
         // units. The offset is clamped to maxJoyDelta, .05 by default.
-        float TouchPosX = (Input.GetTouch(touchToWatch).position.x / Screen.width);
-        float TouchPosY = (Input.GetTouch(touchToWatch).position.y / Screen.height);
+        Vector2 touch = Input.GetTouch(0).position;
+        for (int i = 0; i < Input.touchCount; i++)
+        {
+            if (Input.GetTouch(i).fingerId == touchToWatch)
+            {
+                touch = Input.GetTouch(i).position;
+            }
+        }
+        float TouchPosX = (touch.x / Screen.width);
+        float TouchPosY = (touch.y / Screen.height);
         Vector3 tempVec = new Vector3(TouchPosX - joystickOrigionalpos.x, TouchPosY - joystickOrigionalpos.y, 0);
         tempVec = Vector3.ClampMagnitude(tempVec, maxJoyDelta) + joystickOrigionalpos;
 
@@ -247,10 +258,12 @@ public class cyvozarunonlyjoy : MonoBehaviour
     }
 
     /// <summary>
-    /// Index 0 plays no clip here. Index 2 sets playerSpeed to 7, and nothing here sets it back.
+    /// Index 0 plays no clip here. Each call puts playerSpeed back to the walk speed, and index 2
+    /// raises it to 7 while running.
     /// </summary>
     public void runWalkAnim(int animIndexX)
     {
+        playerSpeed = walkSpeed;
         if (animIndexX == 1)
         {
             mAudioScript.playMusic(-100);

@@ -150,8 +150,7 @@ public class deerbehaviorlion : MonoBehaviour {
     {
         int level = PlayerPrefs.GetInt("health_level");
         float distance = Vector3.Distance(Source.transform.position, gameObject.transform.position);
-        // Beyond 6 units nothing happens here, and isNavMesh stays true, so the arrival check
-        // stays off.
+        // Beyond 6 units there is no kill, and the arrival check comes back on.
         if (distance <= 6)
         {
             StaticVariables.runvoice = 1;
@@ -206,7 +205,15 @@ public class deerbehaviorlion : MonoBehaviour {
             transform.position = new Vector3(DeerPos[i].position.x,DeerPos[i].position.y, DeerPos[i].position.z);
             gameObject.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = true;
             isNavMesh = false;
+            // The next deer starts with a full red bar.
+            Health = 0.741129f;
 
+        }
+        else
+        {
+            // Too far for a catch: the deer goes on fleeing, and no later attack counts as one.
+            isNavMesh = false;
+            isDeerDeath = false;
         }
 
 

@@ -187,7 +187,8 @@ public class enemybehaviour : MonoBehaviour
             isDeerRun = false;
         }
 
-        if ((distance > 10 && distance <= 30))
+        // A dead rival (stopper false) neither walks here nor below.
+        if ((distance > 10 && distance <= 30) && stopper == true)
         {
             GetComponent<NavMeshAgent>().destination = EnemyHuntPos.position;
             gameObject.GetComponent<Animation>().Play("walk2");
@@ -229,7 +230,7 @@ public class enemybehaviour : MonoBehaviour
 
         // isDeerRun stays set from the first approach inside 20 until the player is beyond 36.
         // After the first bite sets nowalk, walking is no longer forced here.
-        if (isDeerRun == true)
+        if (isDeerRun == true && stopper == true)
         {
             GetComponent<NavMeshAgent>().destination = EnemyHuntPos.position;
             if (nowalk == false)
@@ -371,8 +372,8 @@ public class enemybehaviour : MonoBehaviour
 
     /// <summary>
     /// Slow motion at .08 stretches the scaled wait: a 1 s "die" clip lasts 12.5 s of real time.
-    /// Controls are moved aside to x -9 and the collider is switched off so no hits or trigger
-    /// events land.
+    /// Controls are moved aside to x -9, the collider is switched off so no hits or trigger
+    /// events land, and the agent is switched off so the body stays put until respawn.
     /// </summary>
     IEnumerator death()
     {
@@ -384,6 +385,7 @@ public class enemybehaviour : MonoBehaviour
         SideCamera.SetActive(true);
         this.gameObject.GetComponent<Collider>().enabled = false;
         this.gameObject.GetComponent<Collider>().isTrigger = false;
+        this.gameObject.GetComponent<NavMeshAgent>().enabled = false;
         yield return new WaitForSeconds((float)(this.gameObject.GetComponent<Animation>()["die"].length + 0f));
         CompletePanel.SetActive(true);
         ConsoliAds.Instance.ShowInterstitial(3);
@@ -409,9 +411,11 @@ public class enemybehaviour : MonoBehaviour
         this.gameObject.GetComponent<Collider>().enabled = true;
         this.gameObject.GetComponent<Collider>().isTrigger = true;
 
-        this.gameObject.GetComponent<NavMeshAgent>().enabled = true;
+        // Moved before its agent is back on, so the agent starts from the new spot.
         this.gameObject.transform.position = new Vector3(DeerPos[index].position.x, DeerPos[index].position.y, DeerPos[index].position.z);
+        this.gameObject.GetComponent<NavMeshAgent>().enabled = true;
         this.gameObject.transform.rotation = Quaternion.Euler(0, 0, 0);
+        Red.SetActive(true);
         Health = .7411290f;
         slider.value = .74f;
     }

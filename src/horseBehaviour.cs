@@ -241,6 +241,14 @@ public class horseBehaviour : MonoBehaviour
 			this.gameObject.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = true;
 
 			isNavMesh = false;
+			// The next horse starts with a full red bar.
+			Health = 0.741129f;
+		}
+		else
+		{
+			// Too far for a catch: the horse goes on fleeing, and no later attack counts as one.
+			isNavMesh = false;
+			isDeerDeath = false;
 		}
 
 	}

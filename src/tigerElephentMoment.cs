@@ -133,7 +133,8 @@ public class tigerElephentMoment : MonoBehaviour
             elephentlifebar.SetActive(false);
             isDeerRun = false;
         }
-        if (distFromDeer > 10 && distFromDeer <= 30)
+        // A dead elephant (stopper false) neither walks here nor below.
+        if (distFromDeer > 10 && distFromDeer <= 30 && stopper)
         {
             justonce = true;
             this.gameObject.GetComponent<Animation>().Play("walk");
@@ -164,7 +165,7 @@ public class tigerElephentMoment : MonoBehaviour
         {
             noidle = false;
         }
-        if (isDeerRun)
+        if (isDeerRun && stopper)
         {
             GetComponent<UnityEngine.AI.NavMeshAgent>().destination = EnemyHuntPos.position;
             noidle = false;
@@ -278,9 +279,11 @@ public class tigerElephentMoment : MonoBehaviour
         // Slow motion. WaitForSeconds uses scaled time, so the next wait still ends with the death
         // clip. A 1 s clip takes about 12.5 s of real time.
         Time.timeScale = 0.08f;
-        // Collider off so no trigger events reach the body during the sequence.
+        // Collider off so no trigger events reach the body during the sequence, agent off so it
+        // stays put.
         this.gameObject.GetComponent<Collider>().enabled = false;
         this.gameObject.GetComponent<Collider>().isTrigger = false;
+        GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = false;
         yield return new WaitForSeconds(this.gameObject.GetComponent<Animation>()["death"].length);
         CompletePanel.SetActive(true);
         ConsoliAds.Instance.ShowInterstitial(3);
@@ -306,10 +309,13 @@ public class tigerElephentMoment : MonoBehaviour
         stopper = true;
         this.gameObject.GetComponent<Collider>().enabled = true;
         this.gameObject.GetComponent<Collider>().isTrigger = true;
-        GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = true;
-        // Respawn at the chosen point with the bar back at 0.74.
+        // Respawn upright at the chosen point, moved before its agent is back on, with the bar
+        // back at 0.74 and its red fill shown.
         this.transform.position = new Vector3(DeerPos[i].position.x, DeerPos[i].position.y, DeerPos[i].position.z);
+        GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = true;
+        this.transform.rotation = Quaternion.Euler(0f, 0f, 0f);
         this.slider.value = 0.74f;
+        Red.SetActive(true);
     }
     IEnumerator deathControl()
     {

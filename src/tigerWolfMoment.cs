@@ -132,10 +132,10 @@ public class tigerWolfMoment : MonoBehaviour
             elephentlifebar.SetActive(false);
             isDeerRun = false;
         }
-        if (distFromDeer > 10 && distFromDeer <= 30)
+        if (distFromDeer > 10 && distFromDeer <= 30 && stopper)
         {
             justonce = true;
-            // In the 10 to 30 band the wolf walks toward EnemyHuntPos.
+            // In the 10 to 30 band a living wolf (stopper true) walks toward EnemyHuntPos.
             GetComponent<UnityEngine.AI.NavMeshAgent>().destination = EnemyHuntPos.position;
             this.gameObject.GetComponent<Animation>().Play("Walk");
         }
@@ -162,7 +162,7 @@ public class tigerWolfMoment : MonoBehaviour
         {
             noidle = false;
         }
-        if (isDeerRun)
+        if (isDeerRun && stopper)
         {
             GetComponent<UnityEngine.AI.NavMeshAgent>().destination = EnemyHuntPos.position;
             // After the first bite sets nowalk, this branch no longer forces the walk clip.
@@ -287,9 +287,10 @@ public class tigerWolfMoment : MonoBehaviour
         Time.timeScale = 0.08f;
         controls.transform.position = new Vector3(-9f, -11.5f, 2.337217f);
         SideCamera.SetActive(true);
-        // Disabled so the body raises no trigger events until respawn.
+        // Disabled so the body raises no trigger events and does not move until respawn.
         this.gameObject.GetComponent<Collider>().enabled = false;
         this.gameObject.GetComponent<Collider>().isTrigger = false;
+        GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = false;
         yield return new WaitForSeconds(this.gameObject.GetComponent<Animation>()["Death"].length);
         CompletePanel.SetActive(true);
 
@@ -314,9 +315,11 @@ public class tigerWolfMoment : MonoBehaviour
        int i = Random.Range(0, 9);
         this.gameObject.GetComponent<Collider>().enabled = true;
         this.gameObject.GetComponent<Collider>().isTrigger = true;
-        GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = true;
+        // Moved before its agent is back on, so the agent starts from the new spot.
         this.transform.position = new Vector3(DeerPos[i].position.x, DeerPos[i].position.y, DeerPos[i].position.z);
-        // Health and bar reset for the next fight.
+        GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = true;
+        // Health, bar and red bar reset for the next fight.
+        Red.SetActive(true);
         Health = 0.741129f;
         this.slider.value = 0.74f;
     }

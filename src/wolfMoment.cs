@@ -115,7 +115,8 @@ public class wolfMoment : MonoBehaviour {
 		}
 		
 		// Distance bands: beyond 36 it sleeps, 30 to 35 it plays the wake-up sequence once, 10 to
-		// 30 it walks, 10 or less it bites. Between 35 and 36 none of these change.
+		// 30 it walks, 10 or less it bites. Between 35 and 36 none of these change. A dead wolf
+		// (stopper false) neither walks nor bites.
 		if(dis>36){
 			justonce=false;
 			this.stp=false;
@@ -125,7 +126,7 @@ public class wolfMoment : MonoBehaviour {
 			elephentlifebar.SetActive (false);
 			isDeerRun=false;
 		}
-		if(dis>10  && dis<=30 ){
+		if(dis>10  && dis<=30 && stopper){
 			justonce=true;
 			GetComponent<UnityEngine.AI.NavMeshAgent>().destination = EnemyHuntPos.position;
 			gameObject.GetComponent<Animation>().Play("Walk");
@@ -153,7 +154,7 @@ public class wolfMoment : MonoBehaviour {
 		if(dis > 10 && dis > 20 && noidle){
 			noidle=false;	
 		}
-		if(isDeerRun){
+		if(isDeerRun && stopper){
 			GetComponent<UnityEngine.AI.NavMeshAgent>().destination = EnemyHuntPos.position;
 			if(nowalk==false){
 				gameObject.GetComponent<Animation>().Play("Walk");}
@@ -272,10 +273,11 @@ public class wolfMoment : MonoBehaviour {
 		
 		SideCamera.SetActive(true);
 		
-		// The collider is off so that trigger hits and bites cannot land on the dead wolf. It is
-		// restored as a trigger after the eat window.
+		// The collider is off so that trigger hits and bites cannot land on the dead wolf, and the
+		// agent is off so the body stays put. Both return after the eat window.
 		GetComponent<Collider>().enabled = false;
 		GetComponent<Collider>().isTrigger = false;
+		GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = false;
 		
 		yield return new WaitForSeconds(GetComponent<Animation>()["Death"].length);
 		CompletePanel.SetActive (true);
@@ -307,10 +309,12 @@ public class wolfMoment : MonoBehaviour {
 		
 		
 		
-		GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = true;
+		// Moved before its agent is back on, so the agent starts from the new spot.
 		transform.position = new Vector3(DeerPos[yy].position.x, DeerPos[yy].position.y, DeerPos[yy].position.z);
-		// Health and the slider go back to their starting values so the next wolf takes the same
-		// number of hits.
+		GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = true;
+		// Health, the slider and the red bar go back to their starting state so the next wolf takes
+		// the same number of hits.
+		Red.SetActive(true);
 		Health=0.741129f;
 		slider.value=0.74f;
 	}

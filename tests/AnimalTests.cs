@@ -56,6 +56,29 @@ public class AnimalTests : EngineTest
 	}
 
 	[Theory]
+	[InlineData(typeof(DeerBahaviour))]
+	[InlineData(typeof(horseBehaviour))]
+	[InlineData(typeof(deerbehaviorlion))]
+	[InlineData(typeof(horsebehaviorlion))]
+	public void PreyTouchedFromAfarKeepsFleeing(Type type)
+	{
+		Scene();
+		Component prey = Animal(type, 10);
+		prey.GetComponent<NavMeshAgent>().speed = 100000;
+		Host.Frame();
+		Host.Trigger(prey.gameObject, PlayerCollider);
+		Assert.Equal(1f, Time.timeScale);
+		var spots = new HashSet<float>();
+		for (int i = 0; i < 12; i++)
+		{
+			Player.transform.position = prey.transform.position + new Vector3(0, 0, 10);
+			Host.Frame();
+			spots.Add(prey.transform.position.x);
+		}
+		Assert.True(spots.Count > 2);
+	}
+
+	[Theory]
 	[InlineData(typeof(DeerBahaviour), "health_level1", 5)]
 	[InlineData(typeof(horseBehaviour), "health_level1", 7)]
 	[InlineData(typeof(deerbehaviorlion), "health_level", 5)]
@@ -112,7 +135,8 @@ public class AnimalTests : EngineTest
 		Assert.Equal(1, Host.Vibrations);
 		Host.RunFor(2.1f);
 		Assert.Equal(1f, Time.timeScale);
-		Assert.True(cheetah.MainCamera.activeSelf && cheetah.Controls.activeSelf);
+		Assert.True(cheetah.MainCamera.activeSelf && cheetah.Controls.activeSelf && cheetah.AttackButton.activeSelf);
+		Assert.False(cheetah.Skip.activeSelf);
 		Host.RunFor(4f);
 		Assert.True(cheetah == null);
 	}
@@ -168,9 +192,12 @@ public class AnimalTests : EngineTest
 		Host.Trigger(elephant.gameObject, PlayerCollider, "Exit");
 		Assert.True(clips.IsPlaying("idle"));
 		Hide(elephant, "MainCamera", "Controls");
+		Player.transform.position = new Vector3(0, 0, 5);
 		for (int i = 0; i < 4; i++) Hit(elephant, "attackNail");
 		Assert.Equal(1, StaticVariables.NoofAnimalsDied);
 		Assert.True(clips.IsPlaying("death"));
+		Hit(elephant, "attackNail");
+		Assert.Equal(1, StaticVariables.NoofAnimalsDied);
 		Host.RunFor(1.1f);
 		Assert.True(Part(elephant, "MainCamera").activeSelf && Part(elephant, "Controls").activeSelf);
 		Host.RunFor(removedAfter - 1.2f);
@@ -310,8 +337,10 @@ public class AnimalTests : EngineTest
 		Host.Frame();
 		Hide(animal, "SideCamera", "CompletePanel");
 		Bar(animal).value = 0.1f;
+		Player.transform.position = new Vector3(0, 0, 15);
 		Hit(animal, fighter.Attack);
 		Host.Frame();
+		Assert.False(animal.GetComponent<NavMeshAgent>().enabled || animal.GetComponent<Animation>().IsPlaying(fighter.Walk));
 		Assert.Equal(fighter.Threshold + 1 + fighter.Reward, PlayerPrefs.GetInt(fighter.Pref));
 		Assert.Equal(0.08f, Time.timeScale);
 		Assert.Equal(1, StaticVariables.hidethings);
@@ -328,7 +357,8 @@ public class AnimalTests : EngineTest
 		Assert.Equal(0, StaticVariables.hidethings);
 		Assert.Equal(0.74f, Bar(animal).value);
 		Assert.InRange(NearestPoint(animal), 0, 1);
-		Assert.True(animal.GetComponent<Collider>().enabled);
+		Assert.True(animal.GetComponent<Collider>().enabled && animal.GetComponent<NavMeshAgent>().enabled && Part(animal, "Red").activeSelf);
+		Assert.Equal(0f, animal.transform.eulerAngles.z, 3);
 	}
 
 	[Fact]

@@ -14,8 +14,17 @@ public class ControlTests : EngineTest
 		return stick;
 	}
 
-	static Touch Finger(float dx, float dy, float y = 0.2f) =>
-		new Touch { position = new Vector2(144 + dx, y * 540 + dy), phase = TouchPhase.Moved };
+	static Touch Finger(float dx, float dy, float y = 0.2f, int id = 0) =>
+		new Touch { position = new Vector2(144 + dx, y * 540 + dy), fingerId = id, phase = TouchPhase.Moved };
+
+	/// <summary>A finger elsewhere comes first, then lifts while the one on the joystick stays.</summary>
+	static void OtherFingerLifts()
+	{
+		Host.Touches(Finger(600, 0), Finger(40, 10, id: 1));
+		Host.Frame();
+		Host.Touches(Finger(40, 10, id: 1));
+		Host.Frame();
+	}
 
 	static GameObject Walker(params string[] clips)
 	{
@@ -73,6 +82,8 @@ public class ControlTests : EngineTest
 		Assert.Equal(new Vector3(0.15f, 0.2f, 0), joystick.transform.position);
 		Assert.True(clips.IsPlaying("idle"));
 		Assert.Equal(stamina - 10 * 0.0021f + 0.0021f, joystick.slider.value, 4);
+		Hold(Finger(40, 10), 1);
+		Assert.Equal(0.5f, joystick.playerSpeed);
 	}
 
 	[Fact]
@@ -94,6 +105,11 @@ public class ControlTests : EngineTest
 		joystick = TigerStick(0.12f);
 		Hold(Finger(0, -16, 0.12f), 10);
 		Assert.True(joystick.player.position.z < -0.02f);
+
+		Host.Reset();
+		joystick = TigerStick();
+		OtherFingerLifts();
+		Assert.Equal(new Vector3(0.15f + 40 / 960f, 0.2f + 10 / 540f, 0), joystick.transform.position);
 	}
 
 	[Fact]
@@ -123,6 +139,10 @@ public class ControlTests : EngineTest
 		Assert.Equal(new Vector3(0.15f, 0.2f, 0), joystick.transform.position);
 		Assert.True(player.GetComponent<Animation>().IsPlaying("Lion_Idle"));
 		Assert.False(joystick.isrunning);
+
+		OtherFingerLifts();
+		Assert.Equal(new Vector3(0.15f + 40 / 960f, 0.2f + 10 / 540f, 0), joystick.transform.position);
+		Assert.Equal(0.5f, joystick.playerSpeed);
 	}
 
 	static PlayerJoyStickMouse MouseStick()
@@ -165,6 +185,10 @@ public class ControlTests : EngineTest
 		Hold(Finger(40, 10), 3);
 		Assert.True(joystick.isJoyStickTouched);
 		Assert.True(joystick.player.GetComponent<Animation>().IsPlaying("Lion_Run"));
+		Host.Touches(Finger(600, 0, id: 1), Finger(40, 10));
+		Host.Frame();
+		Assert.True(joystick.isJoyStickTouched);
+		Assert.NotEqual(new Vector3(0.15f, 0.2f, 0), joystick.transform.position);
 		Host.Touches(new Touch { position = new Vector2(184, 118), phase = TouchPhase.Ended });
 		Host.Frame();
 		Assert.Equal(new Vector3(0.15f, 0.2f, 0), joystick.transform.position);

@@ -26,7 +26,7 @@ public class HealthSoundTests : EngineTest
 		Assert.True(lion.IsPlaying("Lion_Howl"));
 		Assert.Equal(0.5f, lion["Lion_Howl"].speed);
 		Assert.Contains("tigerAttackClip", Host.Played);
-		Host.RunFor(0.9f);
+		Host.RunFor(1.9f);
 		Assert.False(bar.failedlevel.activeSelf);
 		Host.RunFor(0.2f);
 		Assert.True(bar.failedlevel.activeSelf);
@@ -39,13 +39,17 @@ public class HealthSoundTests : EngineTest
 	{
 		Scene();
 		HealthBarManagerTiger bar = Red<HealthBarManagerTiger>();
+		bar.tiger = Host.Make("tiger");
+		Clips(bar.tiger, ("Take 001", 1f));
 		Host.Frame();
+		bar.SendMessage("HealthManagerLion");
+		Host.RunFor(1.1f);
 		PlayerBar().value = 0.2f;
 		bar.SendMessage("HealthManagerLion");
 		Host.Frame();
 		Assert.True(bar.frontcam.activeSelf && bar.redsign.activeSelf);
-		Assert.False(bar.tiger.activeSelf || bar.controls.activeSelf);
-		Assert.True(bar.lion.GetComponent<Animation>().IsPlaying("idle"));
+		Assert.False(bar.lion.activeSelf || bar.controls.activeSelf);
+		Assert.True(bar.tiger.activeSelf);
 		Host.RunFor(1.9f);
 		Assert.False(bar.failedlevel.activeSelf);
 		Host.RunFor(0.2f);
@@ -121,7 +125,8 @@ public class HealthSoundTests : EngineTest
 		var waiting = new Dictionary<int, string>
 		{
 			[0] = "tigerAttackClip", [1] = "CrocodileAttackClip", [3] = "LevelCompleteClip", [4] = "LevelFailClip",
-			[5] = "tigerDeathClip", [6] = "smallAttackClip", [7] = "runClip", [9] = "crashClip", [12] = "DeathClip",
+			[5] = "tigerDeathClip", [6] = "smallAttackClip", [7] = "runClip", [8] = "waterSplashClip", [9] = "crashClip",
+			[11] = "HowlingClip", [12] = "DeathClip",
 			[13] = "ElephantClip", [100] = "runningSound",
 		};
 		var restarting = new Dictionary<int, string>
@@ -216,7 +221,7 @@ public class HealthSoundTests : EngineTest
 	public void HittingACarScoresOnceShowsItAndTheCarGoes()
 	{
 		Collider side = Side();
-		Collisionwithobjects car = Prop("Car");
+		Collisionwithobjects car = Prop("Car"), tank = Prop("FuelTank");
 		Assert.False(car.textdisplay.activeSelf);
 		Host.Collide(car.gameObject, side);
 		Assert.Equal(50, StaticVariables.score);
@@ -224,10 +229,17 @@ public class HealthSoundTests : EngineTest
 		Assert.True(car.textdisplay.activeSelf);
 		Assert.Equal("50", GameObject.Find("Score").GetComponent<TextMesh>().text);
 		Assert.Equal(new[] { "hit" }, Host.Played);
-		Host.RunFor(0.9f);
+		Host.Collide(car.gameObject, side);
+		Assert.Equal(50, StaticVariables.score);
+		Host.RunFor(0.5f);
+		Host.Collide(tank.gameObject, side);
+		Host.RunFor(0.4f);
 		Assert.False(car == null);
 		Host.RunFor(0.2f);
 		Assert.True(car == null);
+		Assert.False(tank == null);
+		Host.RunFor(0.5f);
+		Assert.True(tank == null);
 	}
 
 	[Fact]
@@ -257,6 +269,7 @@ public class HealthSoundTests : EngineTest
 
 		Host.Played.Clear();
 		Collisionwithobjects deer = Prop("Deer");
+		Host.Collide(deer.gameObject, side);
 		Host.Collide(deer.gameObject, side);
 		Assert.Empty(Host.Played);
 		Assert.Equal(300, StaticVariables.score);

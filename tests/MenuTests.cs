@@ -166,14 +166,11 @@ public class MenuTests : EngineTest
 		Assert.Single(Host.OpenedUrls);
 		Assert.False(ConsentScript.getuserconsent());
 
-		Host.Reset();
-		PlayerPrefs.SetInt("showConsent", 1);
 		consent = Consent();
-		Time.timeScale = 0;
 		Host.Frame();
 		Assert.False(consent.dialog.activeSelf);
 		Assert.Equal(1f, Time.timeScale);
-		Assert.True(ConsoliAds.Instance.UserConsent);
+		Assert.False(ConsoliAds.Instance.UserConsent);
 		consent.ShowConsentDialog();
 		Assert.True(consent.dialog.activeSelf);
 	}
