@@ -115,8 +115,8 @@ public class AudioListenerScript : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// The parameter is a sound code. Codes 0, 1, 3, 4, 5, 6, 7, 9, 12, 13 and 100 play only when
-	/// their source is idle. Codes 2, -1, 111, 121, 131, 141 and 500 to 502 restart their clip on
+	/// The parameter is a sound code. Codes 0, 1, 3 to 9, 11, 12, 13 and 100 play only when their
+	/// source is idle. Codes 2, -1, 111, 121, 131, 141 and 500 to 502 restart their clip on
 	/// every call. Unmatched codes do nothing.
 	/// </summary>
 	public void playMusic(int animation)

@@ -109,7 +109,7 @@ public class DeerBahaviour : MonoBehaviour
 			isDeerDeath=false;
 			gotoif=true;
 		}
-		// isNavMesh is true from the trigger until respawn, which keeps the arrival check from
+		// isNavMesh is true from a kill's trigger until respawn, which keeps the arrival check from
 		// switching the kill scene to idle.
 		if (!isNavMesh && !mNavMeshAgent.pathPending)
 		{
