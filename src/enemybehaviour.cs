@@ -53,7 +53,7 @@ public class enemybehaviour : MonoBehaviour
     /// <summary>
     /// Start value; death() restores it to this and the slider to .74.
     /// </summary>
-    float Health = .7411290f;
+    float Health = 0.741129f;
     public bool stopper = true;
 
     // Use this for initialization
@@ -88,12 +88,12 @@ public class enemybehaviour : MonoBehaviour
         // The "health_level" pref compared with the tiger's level sets the damage per hit: .2, .1
         // or .04. From .74 a kill takes 4 hits at .2 (.74 to -.06), 8 at .1, and 19 at .04 (18
         // leave .02).
-        int samsung = PlayerPrefs.GetInt("health_level");
+        int healthLevel = PlayerPrefs.GetInt("health_level");
 
-        if ((samsung > StaticVariables.health_level_tiger) && gotoif == true)
+        if (healthLevel > StaticVariables.health_level_tiger && gotoif == true)
         {
-            slider.value = (slider.value - .2f);
-            Health = (Health - .2f);
+            slider.value = slider.value - .2f;
+            Health = Health - .2f;
             // Cleared so one registered hit costs exactly one step; only the Source attack check
             // below sets it again.
             gotoif = false;
@@ -103,41 +103,41 @@ public class enemybehaviour : MonoBehaviour
                 Red.SetActive(false);
                 // Every kill raises the stored level by 15 before saving, which moves later fights
                 // toward the larger damage steps.
-                samsung = samsung + 15;
-                PlayerPrefs.SetInt("health_level", samsung);
+                healthLevel = healthLevel + 15;
+                PlayerPrefs.SetInt("health_level", healthLevel);
                 GetComponent<Animation>().Play("die");
                 InitializeDeath();
 
             }
 
         }
-        else if ((samsung == StaticVariables.health_level_tiger) && gotoif == true)
+        else if (healthLevel == StaticVariables.health_level_tiger && gotoif == true)
         {
-            slider.value = (slider.value - .1f);
-            Health = (Health - .1f);
+            slider.value = slider.value - .1f;
+            Health = Health - .1f;
             gotoif = false;
             if (slider.value <= 0)
             {
                 zebraslider.SetActive(false);
                 Red.SetActive(false);
-                samsung = samsung + 15;
-                PlayerPrefs.SetInt("health_level", samsung);
+                healthLevel = healthLevel + 15;
+                PlayerPrefs.SetInt("health_level", healthLevel);
                 GetComponent<Animation>().Play("die");
                 InitializeDeath();
 
             }
         }
-        else if ((samsung < StaticVariables.health_level_tiger) && gotoif == true)
+        else if (healthLevel < StaticVariables.health_level_tiger && gotoif == true)
         {
-            slider.value = (slider.value - .04f);
-            Health = (Health - .04f);
+            slider.value = slider.value - .04f;
+            Health = Health - .04f;
             gotoif = false;
             if (slider.value <= 0)
             {
                 zebraslider.SetActive(false);
                 Red.SetActive(false);
-                samsung = samsung + 15;
-                PlayerPrefs.SetInt("health_level", samsung);
+                healthLevel = healthLevel + 15;
+                PlayerPrefs.SetInt("health_level", healthLevel);
                 GetComponent<Animation>().Play("die");
                 InitializeDeath();
 
@@ -156,7 +156,7 @@ public class enemybehaviour : MonoBehaviour
         // The distance bands below overlap and run in order, so a later band can override the
         // destination or animation an earlier one set in the same frame.
         float distance = Vector3.Distance(Source.transform.position, gameObject.transform.position);
-        if ((samsung < StaticVariables.health_level_tiger) && distance < 20)
+        if (healthLevel < StaticVariables.health_level_tiger && distance < 20)
         {
             lowenergy.SetActive(true);
         }
@@ -204,7 +204,7 @@ public class enemybehaviour : MonoBehaviour
 
         // isBite is re-armed by BiteAgain 4 s after each bite. stopper is false during death(), so
         // a dying rival cannot bite.
-        if (distance <= 10 && isBite == true && (stopper == true))
+        if (distance <= 10 && isBite == true && stopper == true)
         {
 
             isBite = false;
@@ -222,7 +222,7 @@ public class enemybehaviour : MonoBehaviour
         }
 
 
-        if ((distance > 10 && distance > 20 && noidle == true))
+        if (distance > 10 && distance > 20 && noidle == true)
         {
 
             noidle = false;
@@ -285,14 +285,14 @@ public class enemybehaviour : MonoBehaviour
         Source.GetComponent<Animation>().Play("Lion_Howl");
         mAudioScript.playMusic(111);
 
-        yield return new WaitForSeconds((float)(Source.GetComponent<Animation>()["Lion_Howl"].length));
+        yield return new WaitForSeconds(Source.GetComponent<Animation>()["Lion_Howl"].length);
         wolfcamera.SetActive(true);
         lioncamera.SetActive(false);
         mAudioScript.playMusic(111);
         this.gameObject.GetComponent<Animation>().Play("Take 001");
 
 
-        yield return new WaitForSeconds((float)(this.gameObject.GetComponent<Animation>()["Take 001"].length + 0f));
+        yield return new WaitForSeconds(this.gameObject.GetComponent<Animation>()["Take 001"].length);
         wolfcamera.SetActive(false);
         controls.SetActive(true);
         walkbtn.SetActive(true);
@@ -357,7 +357,7 @@ public class enemybehaviour : MonoBehaviour
     IEnumerator Normalizing()
     {
         StaticVariables.isDeathAppear = false;
-        yield return new WaitForSeconds((float)(Source.GetComponent<Animation>()["Lion_Attack_Start"].length));
+        yield return new WaitForSeconds(Source.GetComponent<Animation>()["Lion_Attack_Start"].length);
         Time.timeScale = 1;
 
         SideCamera.SetActive(false);
@@ -386,7 +386,7 @@ public class enemybehaviour : MonoBehaviour
         this.gameObject.GetComponent<Collider>().enabled = false;
         this.gameObject.GetComponent<Collider>().isTrigger = false;
         this.gameObject.GetComponent<NavMeshAgent>().enabled = false;
-        yield return new WaitForSeconds((float)(this.gameObject.GetComponent<Animation>()["die"].length + 0f));
+        yield return new WaitForSeconds(this.gameObject.GetComponent<Animation>()["die"].length);
         CompletePanel.SetActive(true);
         ConsoliAds.Instance.ShowInterstitial(3);
         Time.timeScale = 0;
@@ -416,13 +416,13 @@ public class enemybehaviour : MonoBehaviour
         this.gameObject.GetComponent<NavMeshAgent>().enabled = true;
         this.gameObject.transform.rotation = Quaternion.Euler(0, 0, 0);
         Red.SetActive(true);
-        Health = .7411290f;
+        Health = 0.741129f;
         slider.value = .74f;
     }
 
     IEnumerator deathControl()
     {
-        yield return new WaitForSeconds((float)(this.gameObject.GetComponent<Animation>()["die"].length + 0f));
+        yield return new WaitForSeconds(this.gameObject.GetComponent<Animation>()["die"].length);
         Time.timeScale = 0.08f;
         this.gameObject.GetComponent<Animation>().Stop("die");
         yield return new WaitForSeconds(2.0f);

@@ -48,7 +48,7 @@ public class enemybehaviour1 : MonoBehaviour {
 	bool isBite = true;
 	bool oneDeath = true;
 	bool waitingHealth = true, noidle = true;
-	float Health = .7411290f;
+	float Health = 0.741129f;
 	public bool stopper = true;
 
 	// Use this for initialization
@@ -78,58 +78,58 @@ public class enemybehaviour1 : MonoBehaviour {
 	void Update () {
 		// "health_level1" keeps this rival's kill count apart from the other rival's. It uses the
 		// same .2/.1/.04 steps from .74.
-		int samsung = PlayerPrefs.GetInt ("health_level1");
+		int healthLevel = PlayerPrefs.GetInt ("health_level1");
 
-		if ((samsung > StaticVariables.health_level_tiger) && gotoif == true) {
-			slider.value = (slider.value - .2f);
-			Health = (Health - .2f);
+		if (healthLevel > StaticVariables.health_level_tiger && gotoif == true) {
+			slider.value = slider.value - .2f;
+			Health = Health - .2f;
 			gotoif = false;
 			// Reaching zero here never calls InitializeDeath. The rival plays Lion_Run, jumps to
 			// one of DeerPos 0–8 and gets full health back in the same frame.
 			if (slider.value <= 0) {
 				zebraslider.SetActive (false);
 				Red.SetActive (false);
-				samsung = samsung + 15;
-				PlayerPrefs.SetInt ("health_level1", samsung);
+				healthLevel = healthLevel + 15;
+				PlayerPrefs.SetInt ("health_level1", healthLevel);
 				int index = UnityEngine.Random.Range (0, 9);
 				GetComponent<Animation>().Play("Lion_Run");
 				GetComponent<NavMeshAgent>().enabled = true;
 				transform.position = new Vector3 (DeerPos [index].position.x, DeerPos [index].position.y, DeerPos [index].position.z);
-				Health = .7411290f;
+				Health = 0.741129f;
 				slider.value = 0.74f;
 
 			}
 
-		} else if ((samsung == StaticVariables.health_level_tiger) && gotoif == true) {
-			slider.value = (slider.value - .1f);
-			Health = (Health - .1f);
+		} else if (healthLevel == StaticVariables.health_level_tiger && gotoif == true) {
+			slider.value = slider.value - .1f;
+			Health = Health - .1f;
 			gotoif = false;
 			if (slider.value <= 0) {
 				zebraslider.SetActive (false);
 				Red.SetActive (false);
-				samsung = samsung + 15;
-				PlayerPrefs.SetInt ("health_level1", samsung);
+				healthLevel = healthLevel + 15;
+				PlayerPrefs.SetInt ("health_level1", healthLevel);
 				int index = UnityEngine.Random.Range(0,9);
 				GetComponent<Animation> ().Play ("Lion_Run");
 				GetComponent<NavMeshAgent> ().enabled = true;
 				transform.position = new Vector3 (DeerPos [index].position.x, DeerPos [index].position.y, DeerPos [index].position.z);
-				Health = .7411290f;
+				Health = 0.741129f;
 				slider.value = 0.74f;
 			}
-		} else if ((samsung < StaticVariables.health_level_tiger) && gotoif == true) {
-			slider.value = (slider.value - .04f);
-			Health = (Health - .04f);
+		} else if (healthLevel < StaticVariables.health_level_tiger && gotoif == true) {
+			slider.value = slider.value - .04f;
+			Health = Health - .04f;
 			gotoif = false;
 			if (slider.value <= 0) {
 				zebraslider.SetActive (false);
 				Red.SetActive (false);
-				samsung = samsung + 15;
-				PlayerPrefs.SetInt ("health_level1", samsung);
+				healthLevel = healthLevel + 15;
+				PlayerPrefs.SetInt ("health_level1", healthLevel);
 				int index = UnityEngine.Random.Range(0,9);
 				GetComponent<Animation>().Play("Lion_Run");
 				GetComponent<NavMeshAgent>().enabled = true;
 				transform.position = new Vector3 (DeerPos [index].position.x, DeerPos [index].position.y, DeerPos [index].position.z);
-				Health = .7411290f;
+				Health = 0.741129f;
 				slider.value = 0.74f;
 			}
 		}else if (slider.value <= 0) {
@@ -142,7 +142,7 @@ public class enemybehaviour1 : MonoBehaviour {
 		float distance = Vector3.Distance (Source.transform.position, gameObject.transform.position);
 		// justonce is set by the 10–30 walk band and cleared beyond 36, so the warning waits until
 		// the rival has actually walked in.
-		if ((samsung < StaticVariables.health_level_tiger) && distance < 20 && justonce == true) {
+		if (healthLevel < StaticVariables.health_level_tiger && distance < 20 && justonce == true) {
 			lowenergy.SetActive (true);
 		} else {
 			lowenergy.SetActive (false);
@@ -166,7 +166,7 @@ public class enemybehaviour1 : MonoBehaviour {
 			isDeerRun = false;
 		} 
 
-		if ((distance > 10 && distance <= 30)) {
+		if (distance > 10 && distance <= 30) {
 			justonce = true;
 			GetComponent<NavMeshAgent>().destination = EnemyHuntPos.position;
 			gameObject.GetComponent<Animation> ().Play ("Lion_Walk");
@@ -195,7 +195,7 @@ public class enemybehaviour1 : MonoBehaviour {
 		}
 
 
-		if ((distance > 10 && distance > 20 && noidle == true)){
+		if (distance > 10 && distance > 20 && noidle == true){
 
 			noidle = false;
 		}
@@ -248,7 +248,7 @@ public class enemybehaviour1 : MonoBehaviour {
 		this.gameObject.GetComponent<Animation>().Play("Lion_Howl");
 		mAudioScript.playMusic (111);
 
-		yield return new WaitForSeconds((float)(this.gameObject.GetComponent<Animation>()["Lion_Howl"].length+0f));
+		yield return new WaitForSeconds(this.gameObject.GetComponent<Animation>()["Lion_Howl"].length);
 		wolfcamera.SetActive (false);
 		controls.SetActive (true);
 		walkbtn.SetActive (true);
@@ -313,7 +313,7 @@ public class enemybehaviour1 : MonoBehaviour {
 	IEnumerator Normalizing()
 	{
 		StaticVariables.isDeathAppear = false;
-		yield return new WaitForSeconds((float)(Source.GetComponent<Animation>()["Lion_Attack_Start"].length));
+		yield return new WaitForSeconds(Source.GetComponent<Animation>()["Lion_Attack_Start"].length);
 		Time.timeScale = 1;
 
 		SideCamera.SetActive(false);
@@ -337,7 +337,7 @@ public class enemybehaviour1 : MonoBehaviour {
 		SideCamera.SetActive (true);
 		this.gameObject.GetComponent<Collider>().enabled = false;
 		this.gameObject.GetComponent<Collider>().isTrigger = false;
-		yield return new WaitForSeconds((float)(1f +0f));
+		yield return new WaitForSeconds(1f);
 		CompletePanel.SetActive(true);
 		ConsoliAds.Instance.ShowInterstitial (3);
 		Time.timeScale = 0;
@@ -363,13 +363,13 @@ public class enemybehaviour1 : MonoBehaviour {
 		this.gameObject.GetComponent<NavMeshAgent> ().enabled = true;
 		this.gameObject.transform.position = new Vector3 (DeerPos[index].position.x, DeerPos[index].position.y, DeerPos[index].position.z);
 		this.gameObject.transform.rotation = Quaternion.Euler (0, 0, 0);
-		Health = .7411290f;
+		Health = 0.741129f;
 		slider.value = 0.74f;
 	}
 
 	IEnumerator deathControl()
 	{
-		yield return new WaitForSeconds((float)(this.gameObject.GetComponent<Animation>()["die"].length+0f));
+		yield return new WaitForSeconds(this.gameObject.GetComponent<Animation>()["die"].length);
 		Time.timeScale = 0.08f;
 		this.gameObject.GetComponent<Animation>().Stop("die");
 		yield return new WaitForSeconds(2.0f);
