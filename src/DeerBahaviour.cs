@@ -69,12 +69,12 @@ public class DeerBahaviour : MonoBehaviour
 	void Update (){
 		// health_level1 gains 5 per finished or skipped kill scene. The gotoif flag is set when
 		// the player's attack plays while the deer is inside the trigger.
-		int levelzebra=PlayerPrefs.GetInt("health_level1");
-		if(levelzebra>StaticVariables.health_level_horse && gotoif){
+		int healthLevel=PlayerPrefs.GetInt("health_level1");
+		if(healthLevel>StaticVariables.health_level_horse && gotoif){
 			Health=Health-0.07f;
 			gotoif=false;
 			this.gameObject.GetComponent<Animation>().Play("death");
-			PlayerPrefs.SetInt("health_level1",levelzebra);
+			PlayerPrefs.SetInt("health_level1",healthLevel);
 			InitializeDeath();
 			if(zebralifebar.activeSelf){
 				Red.GetComponent<RectTransform>().localScale=new Vector3(Health,0.71f,1);

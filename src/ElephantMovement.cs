@@ -47,11 +47,11 @@ public class ElephantMovement : MonoBehaviour {
 		
 		// Damage per hit depends on the saved health_level against health_level_elephent: 0.2 if
 		// higher, 0.1 if equal, 0.07 if lower. From 0.74 that takes 4, 8 or 11 hits.
-		int health = PlayerPrefs.GetInt ("health_level");
+		int healthLevel = PlayerPrefs.GetInt ("health_level");
 		
 		// gotoif is raised once per landed lion attack and cleared here, so each attack costs one
 		// step.
-		if (health > StaticVariables.health_level_elephent && gotoif == true) 
+		if (healthLevel > StaticVariables.health_level_elephent && gotoif == true) 
 		{
 			slider.value = slider.value - 0.2f;
 			Health = Health - 0.2f;
@@ -65,14 +65,14 @@ public class ElephantMovement : MonoBehaviour {
 				Red.SetActive(false);
 				// Each kill adds 12 to the saved health_level, which can move later fights into
 				// the higher-damage branch.
-				health = health +12;
-				PlayerPrefs.SetInt ("health_level" , health);
+				healthLevel = healthLevel +12;
+				PlayerPrefs.SetInt ("health_level" , healthLevel);
 				gameObject.GetComponent<Animation> ().Play ("death");
 				InitializeDeath ();
 				
 			}			
 		}
-		else if(health == StaticVariables.health_level_elephent && gotoif == true)
+		else if(healthLevel == StaticVariables.health_level_elephent && gotoif == true)
 		{
 			slider.value = slider.value - 0.1f;
 			Health = Health - 0.1f;
@@ -83,14 +83,14 @@ public class ElephantMovement : MonoBehaviour {
 				
 				zebraslider.SetActive(false);
 				Red.SetActive(false);
-				health = health +12;
-				PlayerPrefs.SetInt ("health_level" , health);
+				healthLevel = healthLevel +12;
+				PlayerPrefs.SetInt ("health_level" , healthLevel);
 				gameObject.GetComponent<Animation> ().Play ("death");
 				InitializeDeath ();
 				
 			}
 		}
-		else if(health < StaticVariables.health_level_elephent && gotoif == true)
+		else if(healthLevel < StaticVariables.health_level_elephent && gotoif == true)
 		{
 			slider.value = slider.value - 0.07f;
 			Health = Health - 0.07f;
@@ -101,8 +101,8 @@ public class ElephantMovement : MonoBehaviour {
 				
 				zebraslider.SetActive(false);
 				Red.SetActive(false);
-				health = health +12;
-				PlayerPrefs.SetInt ("health_level" , health);
+				healthLevel = healthLevel +12;
+				PlayerPrefs.SetInt ("health_level" , healthLevel);
 				gameObject.GetComponent<Animation> ().Play ("death");
 				InitializeDeath ();
 				
@@ -111,7 +111,7 @@ public class ElephantMovement : MonoBehaviour {
 		
 		float dist = Vector3.Distance(Source.transform.position, gameObject.transform.position);
 
-		if (health < StaticVariables.health_level_elephent && dist < 20) {
+		if (healthLevel < StaticVariables.health_level_elephent && dist < 20) {
 
 			lowenergy.SetActive(true);
 		} 

@@ -92,10 +92,10 @@ public class HealthBarManager : MonoBehaviour {
 	void attackAgainElephent() {
 	}
 	void HealthManagerZebra() {
-		int health = PlayerPrefs.GetInt("health_level");
+		int healthLevel = PlayerPrefs.GetInt("health_level");
 		// Zebra hits only land while health_level is above health_level_deer. At or below it they
 		// cost nothing.
-		if (health > StaticVariables.health_level_deer && zeb == true) {
+		if (healthLevel > StaticVariables.health_level_deer && zeb == true) {
 			zeb = false;
 			slider.value = slider.value - 0.05f;
 			StartCoroutine (NormalizingDear ());
@@ -105,9 +105,9 @@ public class HealthBarManager : MonoBehaviour {
 		}
 	}
 	void HealthManagerHorse() {
-		int health = PlayerPrefs.GetInt("health_level");
+		int healthLevel = PlayerPrefs.GetInt("health_level");
 		// The horse uses the deer threshold too, at 0.02 per hit.
-		if (health > StaticVariables.health_level_deer && hor == true) {
+		if (healthLevel > StaticVariables.health_level_deer && hor == true) {
 			hor = false;
 			slider.value = slider.value - 0.02f;
 			lifeRange = lifeRange - 0.02f;
@@ -119,24 +119,24 @@ public class HealthBarManager : MonoBehaviour {
 		}
 	}
 	void HealthManagerTiger() {
-		int health = PlayerPrefs.GetInt("health_level");
+		int healthLevel = PlayerPrefs.GetInt("health_level");
 		// A lower level means bigger tiger hits: 0.5, 0.3 or 0.09. From a full bar that is 2, 4 or
 		// 12 hits.
-		if (health < StaticVariables.health_level_tiger && tig == true) 
+		if (healthLevel < StaticVariables.health_level_tiger && tig == true) 
 		{
 			tig = false;
 			slider.value = slider.value - 0.5f;
 			lifeRange = lifeRange - 0.5f;
 			StartCoroutine (NormalizingTiger ());
 		} 
-		else if(health == StaticVariables.health_level_tiger && tig == true)
+		else if(healthLevel == StaticVariables.health_level_tiger && tig == true)
 		{
 			tig = false;
 			slider.value = slider.value - 0.3f;
 			lifeRange = lifeRange - 0.3f;
 			StartCoroutine (NormalizingTiger ());
 		}
-		else if(health > StaticVariables.health_level_tiger && tig == true)
+		else if(healthLevel > StaticVariables.health_level_tiger && tig == true)
 		{
 			tig = false;
 			slider.value = slider.value - 0.09f;
@@ -149,23 +149,23 @@ public class HealthBarManager : MonoBehaviour {
 	}
 	
 	void HealthManagerWolf() {
-		int health = PlayerPrefs.GetInt("health_level");
+		int healthLevel = PlayerPrefs.GetInt("health_level");
 		// Wolf hits cost 0.2, 0.1 or 0.09 of the bar. lifeRange falls by a different amount in the
 		// first two branches.
-		if (health < StaticVariables.health_level_wolf && wol == true) {
+		if (healthLevel < StaticVariables.health_level_wolf && wol == true) {
 			wol = false;
 			slider.value = slider.value - 0.2f;
 			lifeRange = lifeRange - 0.3f;
 			StartCoroutine (NormalizingWolf ());
 		} 
-		else if(health == StaticVariables.health_level_wolf && wol == true) 
+		else if(healthLevel == StaticVariables.health_level_wolf && wol == true) 
 		{
 			wol = false;
 			slider.value = slider.value - 0.1f;
 			lifeRange = lifeRange - 0.2f;
 			StartCoroutine (NormalizingWolf ());
 		}
-		else if(health > StaticVariables.health_level_wolf && wol == true)
+		else if(healthLevel > StaticVariables.health_level_wolf && wol == true)
 		{
 			wol = false;
 			slider.value = slider.value - 0.09f;
@@ -177,22 +177,22 @@ public class HealthBarManager : MonoBehaviour {
 		}
 	}	
 	void HealthManager() {
-		int health = PlayerPrefs.GetInt("health_level");
+		int healthLevel = PlayerPrefs.GetInt("health_level");
 		// Elephant hits cost 0.5, 0.1 or 0.09. A player below the threshold empties in two hits.
-		if (health < StaticVariables.health_level_elephent && elep == true) {
+		if (healthLevel < StaticVariables.health_level_elephent && elep == true) {
 			elep = false;
 			lifeRange = lifeRange - 0.2f;
 			slider.value = slider.value - 0.5f;
 			StartCoroutine (Normalizing ());
 		} 
-		else if(health == StaticVariables.health_level_elephent && elep == true) 
+		else if(healthLevel == StaticVariables.health_level_elephent && elep == true) 
 		{
 			elep = false;
 			slider.value = slider.value - 0.1f;
 			lifeRange = lifeRange - 0.2f;
 			StartCoroutine (Normalizing ());
 		}
-		else if(health > StaticVariables.health_level_elephent && elep == true)
+		else if(healthLevel > StaticVariables.health_level_elephent && elep == true)
 		{
 			elep = false;
 			slider.value = slider.value - 0.09f;

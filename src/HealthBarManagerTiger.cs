@@ -134,10 +134,10 @@ public class HealthBarManagerTiger : MonoBehaviour
     {
         // PlayerPrefs.GetInt returns 0 for a missing key, so a fresh install is treated as level 0
         // and takes the lowest tier.
-        int levelnumber = PlayerPrefs.GetInt("health_level1");
+        int healthLevel = PlayerPrefs.GetInt("health_level1");
         // The zebra only deals damage when the stored level is above the deer threshold. At or
         // below it, a hit costs nothing.
-        if (levelnumber > StaticVariables.health_level_deer && zeb == true)
+        if (healthLevel > StaticVariables.health_level_deer && zeb == true)
         {
             zeb = false;
             slider.value -= .05f;
@@ -154,9 +154,9 @@ public class HealthBarManagerTiger : MonoBehaviour
     }
     void HealthManagerHorse()
     {
-        int levelnumber = PlayerPrefs.GetInt("health_level1");
+        int healthLevel = PlayerPrefs.GetInt("health_level1");
 
-        if (levelnumber > StaticVariables.health_level_deer && hor == true)
+        if (healthLevel > StaticVariables.health_level_deer && hor == true)
         {
             hor = false;
             slider.value -= .02f;
@@ -170,27 +170,27 @@ public class HealthBarManagerTiger : MonoBehaviour
     }
     void HealthManagerTiger()
     {
-        int levelnumber = PlayerPrefs.GetInt("health_level1");
+        int healthLevel = PlayerPrefs.GetInt("health_level1");
 
         // There are three damage tiers. Below the threshold a hit costs 0.3, at it 0.2, above it
         // 0.09. From a full bar of 1.0, bottom-tier hits leave 0.7, 0.4 and 0.1, and the fourth
         // hit empties it. The Slider clamps to its minimum, so the `<= 0` tests need that minimum
         // to be 0 or below.
-        if (levelnumber < StaticVariables.health_level_tiger && tig == true)
+        if (healthLevel < StaticVariables.health_level_tiger && tig == true)
         {
             tig = false;
             slider.value -= .3f;
             lifeRange -= .3f;
             StartCoroutine(NormalizingTiger());
         }
-        else if (levelnumber == StaticVariables.health_level_tiger && tig == true)
+        else if (healthLevel == StaticVariables.health_level_tiger && tig == true)
         {
             tig = false;
             slider.value -= .2f;
             lifeRange -= .2f;
             StartCoroutine(NormalizingTiger());
         }
-        else if (levelnumber > StaticVariables.health_level_tiger && tig == true)
+        else if (healthLevel > StaticVariables.health_level_tiger && tig == true)
         {
             tig = false;
             slider.value -= .09f;
@@ -204,16 +204,16 @@ public class HealthBarManagerTiger : MonoBehaviour
     }
     void HealthManagerWolf()
     {
-        int levelnumber = PlayerPrefs.GetInt("health_level1");
+        int healthLevel = PlayerPrefs.GetInt("health_level1");
 
-        if (levelnumber < StaticVariables.health_level_wolf && wol == true)
+        if (healthLevel < StaticVariables.health_level_wolf && wol == true)
         {
             wol = false;
             slider.value -= .2f;
             lifeRange -= .3f;
             StartCoroutine(NormalizingWolf());
         }
-        else if (levelnumber == StaticVariables.health_level_wolf && wol == true)
+        else if (healthLevel == StaticVariables.health_level_wolf && wol == true)
         {
 
             wol = false;
@@ -222,7 +222,7 @@ public class HealthBarManagerTiger : MonoBehaviour
             StartCoroutine(NormalizingWolf());
 
         }
-        else if (levelnumber > StaticVariables.health_level_wolf && wol == true)
+        else if (healthLevel > StaticVariables.health_level_wolf && wol == true)
         {
 
             wol = false;
@@ -238,23 +238,23 @@ public class HealthBarManagerTiger : MonoBehaviour
     }
     void HealthManagerLion()
     {
-        int levelnumber = PlayerPrefs.GetInt("health_level1");
+        int healthLevel = PlayerPrefs.GetInt("health_level1");
 
-        if (levelnumber < StaticVariables.health_level_tiger && lin == true)
+        if (healthLevel < StaticVariables.health_level_tiger && lin == true)
         {
             lin = false;
             slider.value -= .3f;
             lifeRange -= .3f;
             StartCoroutine(NormalizingLion());
         }
-        else if (levelnumber == StaticVariables.health_level_tiger && lin == true)
+        else if (healthLevel == StaticVariables.health_level_tiger && lin == true)
         {
             lin = false;
             slider.value -= .2f;
             lifeRange -= .2f;
             StartCoroutine(NormalizingLion());
         }
-        else if (levelnumber > StaticVariables.health_level_tiger && lin == true)
+        else if (healthLevel > StaticVariables.health_level_tiger && lin == true)
         {
             lin = false;
             slider.value -= .09f;
@@ -268,23 +268,23 @@ public class HealthBarManagerTiger : MonoBehaviour
     }
     void HealthManager()
     {
-        int levelnumber = PlayerPrefs.GetInt("health_level1");
+        int healthLevel = PlayerPrefs.GetInt("health_level1");
 
-        if (levelnumber < StaticVariables.health_level_elephent && elep == true)
+        if (healthLevel < StaticVariables.health_level_elephent && elep == true)
         {
             elep = false;
             lifeRange -= .2f;
             slider.value -= .3f;
             StartCoroutine(Normalizing());
         }
-        else if (levelnumber == StaticVariables.health_level_elephent && elep == true)
+        else if (healthLevel == StaticVariables.health_level_elephent && elep == true)
         {
             elep = false;
             slider.value -= .1f;
             lifeRange -= .2f;
             StartCoroutine(Normalizing());
         }
-        else if (levelnumber > StaticVariables.health_level_elephent && elep == true)
+        else if (healthLevel > StaticVariables.health_level_elephent && elep == true)
         {
             elep = false;
             slider.value -= .09f;

@@ -61,10 +61,10 @@ public class deerbehaviorlion : MonoBehaviour {
     // Update is called once per frame
     void Update()
     {
-        int a = PlayerPrefs.GetInt("health_level");
+        int healthLevel = PlayerPrefs.GetInt("health_level");
         // One hit is counted per attack, because gotoif is cleared here and is set again only when
         // a new attack animation is seen.
-        if (a > StaticVariables.health_level_horse && gotoif)
+        if (healthLevel > StaticVariables.health_level_horse && gotoif)
         {
             Health = Health - 0.07f;
             gotoif = false;
@@ -74,7 +74,7 @@ public class deerbehaviorlion : MonoBehaviour {
                 zebraslider.SetActive(false);
                 zebralifebar.SetActive(false);
                 gameObject.GetComponent<Animation>().Play("death");
-                PlayerPrefs.SetInt("health_level", a);
+                PlayerPrefs.SetInt("health_level", healthLevel);
                 InitializeDeath();
             }
             if (zebralifebar.activeSelf) { Red.GetComponent<RectTransform>().localScale = new Vector3(Health, 0.71f, 1f); }

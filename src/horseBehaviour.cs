@@ -80,15 +80,15 @@ public class horseBehaviour : MonoBehaviour
 	void Update()
 	{
 		/****************************Checking Life Health***********************************/
-		int health_temp = PlayerPrefs.GetInt("health_level");
-		if (health_temp > StaticVariables.health_level_horse && gotoif)
+		int healthLevel = PlayerPrefs.GetInt("health_level");
+		if (healthLevel > StaticVariables.health_level_horse && gotoif)
 		{
 			// Each counted catch shrinks the bar's x scale by 0.07, for example from 0.741 to
 			// 0.671. The bar redraws only while zebralifebar is shown.
 			Health = Health - 0.07f;
 			gotoif = false;
 			GetComponent<Animation>().Play("death");
-			PlayerPrefs.SetInt("health_level", health_temp);
+			PlayerPrefs.SetInt("health_level", healthLevel);
 			InitializeDeath();
 			if (zebralifebar.activeSelf)
 			{

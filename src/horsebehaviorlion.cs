@@ -82,13 +82,13 @@ public class horsebehaviorlion : MonoBehaviour
 	void Update()
 	{
 		/****************************Checking Life Health***********************************/
-		int health_temp = PlayerPrefs.GetInt("health_level");
-		if (health_temp > StaticVariables.health_level_horse && gotoif)
+		int healthLevel = PlayerPrefs.GetInt("health_level");
+		if (healthLevel > StaticVariables.health_level_horse && gotoif)
 		{
 			Health = Health - 0.07f;
 			gotoif = false;
 			GetComponent<Animation>().Play("death");
-			PlayerPrefs.SetInt("health_level", health_temp);
+			PlayerPrefs.SetInt("health_level", healthLevel);
 			InitializeDeath();
 			if (zebralifebar.activeSelf)
 			{

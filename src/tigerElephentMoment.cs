@@ -47,10 +47,10 @@ public class tigerElephentMoment : MonoBehaviour
 
         // The player level is re-read every frame. Against the elephant's level it sets the damage
         // per hit: 0.2 above, 0.1 equal, 0.07 below. From 0.74 that takes 4, 8 or 11 hits.
-        int k = PlayerPrefs.GetInt("health_level1");
+        int healthLevel = PlayerPrefs.GetInt("health_level1");
 
 
-        if (k > StaticVariables.health_level_elephent && gotoif)
+        if (healthLevel > StaticVariables.health_level_elephent && gotoif)
         {
             // gotoif is set by one landed hit and cleared here, so each hit removes exactly one
             // step.
@@ -63,14 +63,14 @@ public class tigerElephentMoment : MonoBehaviour
                 Red.SetActive(false);
                 // Defeat raises the stored player level by 12, so later fights may use a larger
                 // damage step.
-                k += 12;
-                PlayerPrefs.SetInt("health_level1", k);
+                healthLevel += 12;
+                PlayerPrefs.SetInt("health_level1", healthLevel);
                 GetComponent<Animation>().Play("death");
                 InitializeDeath();
 
             }
         }
-        else if (k == StaticVariables.health_level_elephent && gotoif)
+        else if (healthLevel == StaticVariables.health_level_elephent && gotoif)
         {
             slider.value = slider.value - 0.1f;
             Health = Health - 0.1f;
@@ -79,15 +79,15 @@ public class tigerElephentMoment : MonoBehaviour
             {
                 zebraslider.SetActive(false);
                 Red.SetActive(false);
-                k += 12;
-                PlayerPrefs.SetInt("health_level1", k);
+                healthLevel += 12;
+                PlayerPrefs.SetInt("health_level1", healthLevel);
                 GetComponent<Animation>().Play("death");
                 InitializeDeath();
 
             }
         }
 
-        else if (k < StaticVariables.health_level_elephent && gotoif)
+        else if (healthLevel < StaticVariables.health_level_elephent && gotoif)
         {
             slider.value = slider.value - 0.07f;
             Health = Health - 0.07f;
@@ -96,8 +96,8 @@ public class tigerElephentMoment : MonoBehaviour
             {
                 zebraslider.SetActive(false);
                 Red.SetActive(false);
-                k += 12;
-                PlayerPrefs.SetInt("health_level1", k);
+                healthLevel += 12;
+                PlayerPrefs.SetInt("health_level1", healthLevel);
                 GetComponent<Animation>().Play("death");
                 InitializeDeath();
 
@@ -106,8 +106,8 @@ public class tigerElephentMoment : MonoBehaviour
         }
         // The distance bands below are separate ifs, so several can run in one frame. At 15, both
         // the under-20 and the 10 to 30 branches apply.
-        float distFromDeer = Vector3.Distance(Source.transform.position, this.gameObject.transform.position);
-        if (k < StaticVariables.health_level_elephent && distFromDeer < 20 && justonce)
+        float distance = Vector3.Distance(Source.transform.position, this.gameObject.transform.position);
+        if (healthLevel < StaticVariables.health_level_elephent && distance < 20 && justonce)
         {
             lowenergy.SetActive(true);
         }
@@ -115,7 +115,7 @@ public class tigerElephentMoment : MonoBehaviour
         {
             lowenergy.SetActive(false);
         }
-        if (distFromDeer < 20)
+        if (distance < 20)
         {
             isDeerRun = true;
             zebraslider.SetActive(true);
@@ -123,7 +123,7 @@ public class tigerElephentMoment : MonoBehaviour
         }
         // Beyond 36 the encounter resets. Clearing stp and justonce lets the intro play again on
         // the next approach.
-        if (distFromDeer > 36)
+        if (distance > 36)
         {
             stp = false;
             justonce = false;
@@ -134,7 +134,7 @@ public class tigerElephentMoment : MonoBehaviour
             isDeerRun = false;
         }
         // A dead elephant (stopper false) neither walks here nor below.
-        if (distFromDeer > 10 && distFromDeer <= 30 && stopper)
+        if (distance > 10 && distance <= 30 && stopper)
         {
             justonce = true;
             this.gameObject.GetComponent<Animation>().Play("walk");
@@ -143,14 +143,14 @@ public class tigerElephentMoment : MonoBehaviour
         }
         // stp stays true until the player moves past 36, so the intro plays once per approach.
         // Between 35 and 36 no branch changes state.
-        if (distFromDeer > 30 && distFromDeer < 35 && !stp)
+        if (distance > 30 && distance < 35 && !stp)
         {
             stp = true;
             StartCoroutine(fight());
         }
         // BiteAgain restores isBite 4 s later, so bites come at most once per 4 s. stopper is
         // false during the death sequence.
-        if (distFromDeer <= 10 && isBite && stopper)
+        if (distance <= 10 && isBite && stopper)
         {
             isBite = false;
             nowalk = true;
@@ -161,7 +161,7 @@ public class tigerElephentMoment : MonoBehaviour
             }
             Invoke("BiteAgain", 4);
         }
-        if (distFromDeer > 10 && distFromDeer > 20 && noidle)
+        if (distance > 10 && distance > 20 && noidle)
         {
             noidle = false;
         }

@@ -49,10 +49,10 @@ public class tigerWolfMoment : MonoBehaviour
 
         // Compared with the wolf's level, the player level picks 0.2, 0.1 or 0.07 per hit. From
         // 0.74 that is 4, 8 or 11 hits.
-        int k = PlayerPrefs.GetInt("health_level1");
+        int healthLevel = PlayerPrefs.GetInt("health_level1");
 
 
-        if (k > StaticVariables.health_level_wolf && gotoif)
+        if (healthLevel > StaticVariables.health_level_wolf && gotoif)
         {
             // Consumes the single pending hit set by gotoif.
             slider.value = slider.value - 0.2f;
@@ -64,14 +64,14 @@ public class tigerWolfMoment : MonoBehaviour
                 Red.SetActive(false);
                 // Defeat adds 10 to the stored player level, which can move later fights to a
                 // larger damage step.
-                k += 10;
-                PlayerPrefs.SetInt("health_level1", k);
+                healthLevel += 10;
+                PlayerPrefs.SetInt("health_level1", healthLevel);
                 GetComponent<Animation>().Play("Death");
                 InitializeDeath();
             }
 
         }
-        else if (k == StaticVariables.health_level_wolf && gotoif)
+        else if (healthLevel == StaticVariables.health_level_wolf && gotoif)
         {
             slider.value = slider.value - 0.1f;
             Health = Health - 0.1f;
@@ -80,14 +80,14 @@ public class tigerWolfMoment : MonoBehaviour
             {
                 zebraslider.SetActive(false);
                 Red.SetActive(false);
-                k += 10;
-                PlayerPrefs.SetInt("health_level1", k);
+                healthLevel += 10;
+                PlayerPrefs.SetInt("health_level1", healthLevel);
                 GetComponent<Animation>().Play("Death");
                 InitializeDeath();
             }
         }
 
-        else if (k < StaticVariables.health_level_wolf && gotoif)
+        else if (healthLevel < StaticVariables.health_level_wolf && gotoif)
         {
             slider.value = slider.value - 0.07f;
             Health = Health - 0.07f;
@@ -96,16 +96,16 @@ public class tigerWolfMoment : MonoBehaviour
             {
                 zebraslider.SetActive(false);
                 Red.SetActive(false);
-                k += 10;
-                PlayerPrefs.SetInt("health_level1", k);
+                healthLevel += 10;
+                PlayerPrefs.SetInt("health_level1", healthLevel);
                 GetComponent<Animation>().Play("Death");
                 InitializeDeath();
             }
 
         }
         // Each band below is its own if, so overlapping bands all run in the same frame.
-        float distFromDeer = Vector3.Distance(Source.transform.position, this.gameObject.transform.position);
-        if (k < StaticVariables.health_level_wolf && distFromDeer < 20 && justonce)
+        float distance = Vector3.Distance(Source.transform.position, this.gameObject.transform.position);
+        if (healthLevel < StaticVariables.health_level_wolf && distance < 20 && justonce)
         {
             lowenergy.SetActive(true);
         }
@@ -113,7 +113,7 @@ public class tigerWolfMoment : MonoBehaviour
         {
             lowenergy.SetActive(false);
         }
-        if (distFromDeer < 20)
+        if (distance < 20)
         {
             isDeerRun = true;
             zebraslider.SetActive(true);
@@ -122,7 +122,7 @@ public class tigerWolfMoment : MonoBehaviour
         // At 36 or more the wolf stops, plays the sleep clip and hides its bars. Clearing stp
         // allows the intro again. The fight band ends at 36, so every distance above 30 is
         // covered.
-        if (distFromDeer >= 36)
+        if (distance >= 36)
         {
             justonce = false;
             stp = false;
@@ -132,21 +132,21 @@ public class tigerWolfMoment : MonoBehaviour
             elephentlifebar.SetActive(false);
             isDeerRun = false;
         }
-        if (distFromDeer > 10 && distFromDeer <= 30 && stopper)
+        if (distance > 10 && distance <= 30 && stopper)
         {
             justonce = true;
             // In the 10 to 30 band a living wolf (stopper true) walks toward EnemyHuntPos.
             GetComponent<UnityEngine.AI.NavMeshAgent>().destination = EnemyHuntPos.position;
             this.gameObject.GetComponent<Animation>().Play("Walk");
         }
-        if (distFromDeer > 30 && distFromDeer < 36 && !stp)
+        if (distance > 30 && distance < 36 && !stp)
         {
             stp = true;
             StartCoroutine(fight());
         }
         // At most one bite per 4 s, and none while stopper is false. The wolf turns to face the
         // player only when it bites.
-        if (distFromDeer <= 10 && isBite && stopper)
+        if (distance <= 10 && isBite && stopper)
         {
             isBite = false;
             nowalk = true;
@@ -158,7 +158,7 @@ public class tigerWolfMoment : MonoBehaviour
             }
             Invoke("BiteAgain", 4);
         }
-        if (distFromDeer > 10 && distFromDeer > 20 && noidle)
+        if (distance > 10 && distance > 20 && noidle)
         {
             noidle = false;
         }

@@ -46,13 +46,12 @@ public class wolfMoment : MonoBehaviour {
 	}
 	public bool stopper = true;
 	void  Update (){
-		int currentLevel=0;
-		currentLevel=PlayerPrefs.GetInt("health_level");
+		int healthLevel=PlayerPrefs.GetInt("health_level");
 		
 		// Each lion hit costs more the higher the stored health_level is against the wolf's level:
 		// 0.2 above, 0.1 equal, 0.07 below. From 0.74 that is 4, 8 or 11 hits. gotoif is cleared
 		// so one attack deals one hit.
-		if(currentLevel>StaticVariables.health_level_wolf &&gotoif == true)
+		if(healthLevel>StaticVariables.health_level_wolf &&gotoif == true)
 		{
 			slider.value=slider.value-0.2f;
 			Health=Health-0.2f;
@@ -63,14 +62,14 @@ public class wolfMoment : MonoBehaviour {
 				Red.SetActive(false);
 				// Each kill adds 10 to the saved health_level, so later wolves take the larger
 				// per-hit damage sooner.
-				currentLevel=currentLevel+10;
+				healthLevel=healthLevel+10;
 				
-				PlayerPrefs.SetInt("health_level",currentLevel);
+				PlayerPrefs.SetInt("health_level",healthLevel);
 				GetComponent<Animation>().Play("Death");
 				InitializeDeath();
 			}
 		}
-		else  if(currentLevel==StaticVariables.health_level_wolf &&gotoif == true)
+		else  if(healthLevel==StaticVariables.health_level_wolf &&gotoif == true)
 		{
 			slider.value=slider.value-0.1f;
 			Health=Health-0.1f;
@@ -79,14 +78,14 @@ public class wolfMoment : MonoBehaviour {
 			{
 				zebraslider.SetActive(false);
 				Red.SetActive(false);
-				currentLevel=currentLevel+10;
+				healthLevel=healthLevel+10;
 				
-				PlayerPrefs.SetInt("health_level",currentLevel);
+				PlayerPrefs.SetInt("health_level",healthLevel);
 				GetComponent<Animation>().Play("Death");
 				InitializeDeath();
 			}
 		}
-		else  if(currentLevel<StaticVariables.health_level_wolf && gotoif == true)
+		else  if(healthLevel<StaticVariables.health_level_wolf && gotoif == true)
 		{
 			slider.value=slider.value - 0.07f;
 			Health=Health-0.07f;
@@ -95,15 +94,15 @@ public class wolfMoment : MonoBehaviour {
 			{
 				zebraslider.SetActive(false);
 				Red.SetActive(false);
-				currentLevel=currentLevel+10;
+				healthLevel=healthLevel+10;
 				
-				PlayerPrefs.SetInt("health_level",currentLevel);
+				PlayerPrefs.SetInt("health_level",healthLevel);
 				GetComponent<Animation>().Play("Death");
 				InitializeDeath();
 			}
 		}
 		float dis=Vector3.Distance(Source.transform.position,gameObject.transform.position);
-		if(currentLevel<StaticVariables.health_level_wolf &&dis<20.0f && justonce==true){
+		if(healthLevel<StaticVariables.health_level_wolf &&dis<20.0f && justonce==true){
 			lowenergy.SetActive(true);}
 		else{
 			lowenergy.SetActive (false);
@@ -139,7 +138,7 @@ public class wolfMoment : MonoBehaviour {
 		}
 		// isBite allows at most one bite every 4 seconds. stopper blocks bites while the death
 		// sequence runs.
-		if((dis <= 10 && isBite && stopper) ){
+		if(dis <= 10 && isBite && stopper){
 			isBite=false;
 			nowalk=true;
 			if(!DeathTrue ){transform.LookAt(Source.transform);
@@ -292,7 +291,7 @@ public class wolfMoment : MonoBehaviour {
 		controls.transform.position = new Vector3(-2.25f,-11.5f, 2.337217f);
 		GetComponent<Animation>().Play("lopp Sleep");
 		// The integer overload excludes 9, so DeerPos needs at least 9 entries (indices 0 to 8).
-		int yy=Random.Range(0,9);
+		int i=Random.Range(0,9);
 		Time.timeScale = 1;
 		SideCamera.SetActive(false);
 		eatbar.SetActive(true);
@@ -310,7 +309,7 @@ public class wolfMoment : MonoBehaviour {
 		
 		
 		// Moved before its agent is back on, so the agent starts from the new spot.
-		transform.position = new Vector3(DeerPos[yy].position.x, DeerPos[yy].position.y, DeerPos[yy].position.z);
+		transform.position = new Vector3(DeerPos[i].position.x, DeerPos[i].position.y, DeerPos[i].position.z);
 		GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = true;
 		// Health, the slider and the red bar go back to their starting state so the next wolf takes
 		// the same number of hits.
