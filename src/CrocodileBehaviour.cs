@@ -3,8 +3,8 @@ using System.Collections;
 
 public class CrocodileBehaviour : MonoBehaviour
 {
-	public UnityEngine.Transform DeerHunt;
-	public UnityEngine.Transform EnemyHuntPos;
+	public Transform DeerHunt;
+	public Transform EnemyHuntPos;
 	public GameObject Source;
 	public GameObject Red;
 	public GameObject Black;

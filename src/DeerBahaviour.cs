@@ -8,8 +8,8 @@ public class DeerBahaviour : MonoBehaviour
 {
 	public  GameObject CompletePanel;
 	public Transform[] DeerPos;
-	public UnityEngine.Transform DeerHunt;
-	public UnityEngine.Transform attackplace;
+	public Transform DeerHunt;
+	public Transform attackplace;
 	public GameObject Source;
     public GameObject runbut;
 	public GameObject Skip;
@@ -17,7 +17,7 @@ public class DeerBahaviour : MonoBehaviour
 	public Slider slidermain;
 	private int i;
 	public int intslider;
-	private PlayerJoyStick hj;
+	private PlayerJoyStick joyStick;
 	public GameObject SideCamera;
 	public GameObject MainCamera;
 	public GameObject Controls;
@@ -47,7 +47,7 @@ public class DeerBahaviour : MonoBehaviour
 	public GameObject eatbtn,eatbar;
 	public bool gotoif=false,oneTimeAttack=true;
 	public Slider slider2;
-	private PlayerJoyStickMouse ps;
+	private PlayerJoyStickMouse mouseJoyStick;
 
 	void Start () {
 		eatbtn.SetActive(false);
@@ -61,7 +61,7 @@ public class DeerBahaviour : MonoBehaviour
 		slider.interactable = false;
 		slidermain.interactable = false;
 		mAudioScript=GameObject.Find("HudCamera").GetComponent<AudioListenerScript>();
-		hj=GameObject.Find("JoyStick").GetComponent<PlayerJoyStick>();
+		joyStick=GameObject.Find("JoyStick").GetComponent<PlayerJoyStick>();
 		zebraslider.SetActive(false);
 		zebralifebar.SetActive(false);
 	}

@@ -16,7 +16,7 @@ public class deerbehaviorlion : MonoBehaviour {
     public GameObject skip;
     public Slider slider,slidermain,slider2;
     int i;
-    cyvozarunonlyjoy hj;
+    cyvozarunonlyjoy joyStick;
     public GameObject SideCamera;
     public GameObject MainCamera;
     public GameObject Controls;
@@ -42,7 +42,7 @@ public class deerbehaviorlion : MonoBehaviour {
     public GameObject eatbtn;
     public GameObject eatbar;
     public int intslider;
-    PlayerJoyStickMouse ps;
+    PlayerJoyStickMouse mouseJoyStick;
     public bool waitingHealth = true, oneTimeAttack = true;
     void Start()
     {
@@ -53,7 +53,7 @@ public class deerbehaviorlion : MonoBehaviour {
         slider = GameObject.Find("Slider_horsebar").GetComponent<Slider>();
         slider.interactable = false;
         mAudioScript = GameObject.Find ("HudCamera").GetComponent<AudioListenerScript> ();
-        hj = GameObject.Find("JoyStick").GetComponent<cyvozarunonlyjoy>();
+        joyStick = GameObject.Find("JoyStick").GetComponent<cyvozarunonlyjoy>();
         zebraslider.SetActive(false);
         zebralifebar.SetActive(false);
     }

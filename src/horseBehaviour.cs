@@ -24,7 +24,7 @@ public class horseBehaviour : MonoBehaviour
 	public int intslider;
 
 	//All controlllers
-	PlayerJoyStick hj;
+	PlayerJoyStick joyStick;
 
 	public GameObject SideCamera;
 	public GameObject MainCamera;
@@ -52,7 +52,7 @@ public class horseBehaviour : MonoBehaviour
 	public bool waitingHealth = true;
 	public bool oneTimeAttack = true;
 	public bool gotoif;
-	PlayerJoyStickMouse ps;
+	PlayerJoyStickMouse mouseJoyStick;
 
 	// Use this for initialization
 	void Start()
@@ -72,7 +72,7 @@ public class horseBehaviour : MonoBehaviour
 
 		mAudioScript = GameObject.Find("HudCamera").GetComponent<AudioListenerScript>();
 
-		hj = GameObject.Find("JoyStick").GetComponent<PlayerJoyStick>();
+		joyStick = GameObject.Find("JoyStick").GetComponent<PlayerJoyStick>();
 
 		zebraslider.SetActive(false);
 		zebralifebar.SetActive(false);
@@ -175,7 +175,7 @@ public class horseBehaviour : MonoBehaviour
 
 	IEnumerator death1()
 	{
-		hj.runUpactive(Source);
+		joyStick.runUpactive(Source);
 		mAudioScript.stopWalkingSound();
 		int level = PlayerPrefs.GetInt("health_level1");
 

@@ -22,7 +22,7 @@ public class horsebehaviorlion : MonoBehaviour
 	public int intslider;
 
 	//All controlllers
-	cyvozarunonlyjoy hj;
+	cyvozarunonlyjoy joyStick;
 
 	public GameObject SideCamera;
 	public GameObject MainCamera;
@@ -50,7 +50,7 @@ public class horsebehaviorlion : MonoBehaviour
 	public bool waitingHealth = true;
 	public bool oneTimeAttack = true;
 	public bool gotoif;
-	PlayerJoyStickMouse ps;
+	PlayerJoyStickMouse mouseJoyStick;
 
 	// Use this for initialization
 	void Start()
@@ -74,7 +74,7 @@ public class horsebehaviorlion : MonoBehaviour
 		slidermain.interactable = false;
 		mAudioScript = GameObject.Find("HudCamera").GetComponent<AudioListenerScript>();
 
-		hj = GameObject.Find("JoyStick").GetComponent<cyvozarunonlyjoy>();
+		joyStick = GameObject.Find("JoyStick").GetComponent<cyvozarunonlyjoy>();
 		zebraslider.SetActive(false);
 		zebralifebar.SetActive(false);
 
