@@ -169,14 +169,14 @@ public class cyvozarunonlyjoy : MonoBehaviour
                 touch = Input.GetTouch(i).position;
             }
         }
-        float TouchPosX = (touch.x / Screen.width);
-        float TouchPosY = (touch.y / Screen.height);
-        Vector3 tempVec = new Vector3(TouchPosX - joystickOrigionalpos.x, TouchPosY - joystickOrigionalpos.y, 0);
-        tempVec = Vector3.ClampMagnitude(tempVec, maxJoyDelta) + joystickOrigionalpos;
+        float TouchPosX = touch.x / Screen.width;
+        float TouchPosY = touch.y / Screen.height;
+        Vector3 moveThePos = new Vector3(TouchPosX - joystickOrigionalpos.x, TouchPosY - joystickOrigionalpos.y, 0);
+        moveThePos = Vector3.ClampMagnitude(moveThePos, maxJoyDelta) + joystickOrigionalpos;
 
         // Stick x becomes z, used as the turn amount. Negated stick y becomes x.
-        joyDelta = new Vector3(-1 * (tempVec.y - joystickOrigionalpos.y), 0, tempVec.x - joystickOrigionalpos.x);
-        distanceSpeed = Vector3.Distance(tempVec, joystickOrigionalpos);
+        joyDelta = new Vector3(-1 * (moveThePos.y - joystickOrigionalpos.y), 0, moveThePos.x - joystickOrigionalpos.x);
+        distanceSpeed = Vector3.Distance(moveThePos, joystickOrigionalpos);
 
         if (joyTrans.position.y < .11)
         {
@@ -196,7 +196,7 @@ public class cyvozarunonlyjoy : MonoBehaviour
 
         {
 
-            speed = -1f / 2;
+            speed = -0.5f;
             print("coming back");
             runWalkAnim(0);
         }
@@ -225,7 +225,7 @@ public class cyvozarunonlyjoy : MonoBehaviour
 
         }
 
-        return tempVec;
+        return moveThePos;
     }
 
 
@@ -346,10 +346,10 @@ public class cyvozarunonlyjoy : MonoBehaviour
         player.Rotate(player.up * joyDelta.z * speed * 10); // for rotating the body using joystick
         if (isMovingBackWard)
         {
-            controller.Move(player.TransformDirection(Vector3.forward * Time.deltaTime * playerSpeed * (speed)));
+            controller.Move(player.TransformDirection(Vector3.forward * Time.deltaTime * playerSpeed * speed));
         }
         else
-            controller.Move(player.TransformDirection(Vector3.forward * Time.deltaTime * playerSpeed * ((speed))));
+            controller.Move(player.TransformDirection(Vector3.forward * Time.deltaTime * playerSpeed * speed));
     }
 
 
