@@ -178,8 +178,7 @@ public class MainScript : MonoBehaviour
 				TargetTime -= Time.deltaTime;
 			if(TargetTime < 0)
 				TargetTime = 0;
-			string textVal = ToHoursMinutesSeconds(TargetTime);
-			TimeText.text = textVal.ToString();
+			TimeText.text = ToHoursMinutesSeconds(TargetTime);
 		}
 	}
 
@@ -218,38 +217,28 @@ public class MainScript : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Builds "MM:SS" from whole minutes and leftover seconds, e.g. 125.7 gives minVar 2 and
-	/// smallVar 5.7, so "02:05"; the int cast applies to seconds before the division.
+	/// Builds "MM:SS" from whole minutes and leftover seconds, e.g. 125.7 gives minutes 2 and
+	/// leftSeconds 5.7, so "02:05"; the int cast applies to seconds before the division.
 	/// </summary>
 	private string ToHoursMinutesSeconds(float seconds)
 	{
-		float smallVar = seconds % 60;
-		float noVar = smallVar * 1000;
-		noVar = noVar % 100;
-		int minVar = (int) seconds / 60;
-		int hourVar = minVar / 60;
-		string addVar = " ";
-		addVar = ":";
-		return ToDualDigit(minVar) + ":" + ToDualDigit((int)smallVar);
+		float leftSeconds = seconds % 60;
+		int minutes = (int) seconds / 60;
+		return ToDualDigit(minutes) + ":" + ToDualDigit((int)leftSeconds);
 	}
 	
 	private string ToMinutesSeconds(float seconds)
 	{	
-		float smallVar = seconds % 60;
-		float noVar = smallVar * 1000;
-		noVar = noVar % 100;
-		int minVar = (int) seconds / 60;
-		int hourVar = minVar / 60;
-		string addVar = " ";
-		addVar = ":";
+		float leftSeconds = seconds % 60;
+		int minutes = (int) seconds / 60;
 
-		if(!(ToDualDigit((int) smallVar).Equals("00")))
+		if(!(ToDualDigit((int) leftSeconds).Equals("00")))
 		{
-			return (ToDualDigit(minVar) + " Min, " + ToDualDigit((int)smallVar) + " Sec");
+			return (ToDualDigit(minutes) + " Min, " + ToDualDigit((int)leftSeconds) + " Sec");
 		}
 		else
 		{
-			return (ToDualDigit(minVar) + " Mintues");
+			return (ToDualDigit(minutes) + " Mintues");
 		}
 
 	}
