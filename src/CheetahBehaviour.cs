@@ -74,10 +74,9 @@ public class CheetahBehaviour : MonoBehaviour
 			
 			// The bar's x scale is Health/1000: 100 gives 0.1, one hit leaves 90 and 0.09, and ten
 			// hits bring it to 0.
-			float temp = Health;
-			temp = temp /1000;
-			if(temp < 0) Red.SetActive(false);
-			Red.transform.localScale = new Vector3(temp, 0.1f, 0.1f);
+			float barScale = Health / 1000;
+			if(barScale < 0) Red.SetActive(false);
+			Red.transform.localScale = new Vector3(barScale, 0.1f, 0.1f);
 			// A hit holds off the next bite; where no bite has re-armed it yet, it re-arms here.
 			if (isBite)
 			{

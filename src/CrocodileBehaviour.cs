@@ -63,12 +63,11 @@ public class CrocodileBehaviour : MonoBehaviour
 		if(Source.GetComponent<Animation>().IsPlaying("attackNail") && isDeerDeath){
 			isDeerDeath=false;
 			Health=Health-50;
-			float temp=Health;
-			temp=temp/100;
-			if(temp<0){
+			float barScale=Health/100;
+			if(barScale<0){
 				Red.SetActive(false);
 			}
-			Red.transform.localScale=new Vector3(temp,1,1);
+			Red.transform.localScale=new Vector3(barScale,1,1);
 			// A hit holds off the next bite; where no bite has re-armed it yet, it re-arms here.
 			if(isBite){
 				Invoke("BiteAgain",4);
