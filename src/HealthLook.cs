@@ -17,15 +17,13 @@ public class HealthLook : MonoBehaviour
 
     void Update()
     {
-        float diff = mainCamera.transform.localEulerAngles.y - camX;
         transform.LookAt(mainCamera.transform);
 
 
-		var size = sizeOffset;
 		var dist = (Camera.main.transform.position - transform.position).magnitude;
 		// Scale grows linearly with distance. For example, a distance of 20 and a sizeOffset of 10
 		// give a scale of 2. A sizeOffset of 0 divides by zero.
-		transform.localScale = new Vector3(dist/size, dist/size, dist/size);
+		transform.localScale = new Vector3(dist/sizeOffset, dist/sizeOffset, dist/sizeOffset);
 
         // The height follows the root's first child plus yOffset, so the child order under the
         // root matters.

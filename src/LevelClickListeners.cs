@@ -52,7 +52,6 @@ public class LevelClickListeners : MonoBehaviour
     }
     void AddClickListerToButton(GameObject button)
     {
-        int level = PlayerPrefs.GetInt("UnlockedLevels");
     }
     void LevelClickListener(GameObject sender)
     {

@@ -15,7 +15,6 @@ public class LevelSelctionClickListener : MonoBehaviour
     {
         mAudioScript = GameObject.Find("HudCamera").GetComponent<AudioListenerScript>();
         mAudioScript.playMusic(-1);
-        int unit = PlayerPrefs.GetInt("cad");
        
         OK.GetComponent<DialogButton>().TouchDown_Click_Event += okClickEvent;
         OK.GetComponent<DialogButton>().TouchUp_Click_Event += okUpClickEvent;

@@ -79,7 +79,6 @@ public class PauseMenuButtons : MonoBehaviour
 		// Undoes the timeScale 0 set by MainScript's pause handler so gameplay runs again.
 		Time.timeScale = 1f;
 		StaticVariables.game_Pause = false;
-		int soundEnable = PlayerPrefs.GetInt("sound");
 		PauseObj.SetActive(false);
 		Controls.SetActive(true);
 	}

@@ -91,7 +91,7 @@ public class PlayerJoyStick : MonoBehaviour {
 					{
 						// Keeps the finger of the first touch over the joystick texture; other
 						// touches are ignored until every finger lifts.
-						if((GetComponent<GUITexture>()).HitTest(Input.GetTouch(i).position))
+						if(GetComponent<GUITexture>().HitTest(Input.GetTouch(i).position))
 						{
 							isJoyStickTouched = true;
 							touchToWatch = Input.GetTouch(i).fingerId;

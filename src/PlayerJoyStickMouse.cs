@@ -58,7 +58,7 @@ public class PlayerJoyStickMouse : MonoBehaviour {
 			{
 				if(GetComponent<GUITexture>() != null)
 				{
-					if((GetComponent<GUITexture>()).HitTest(Input.GetTouch(i).position) && !isJoyStickTouched)
+					if(GetComponent<GUITexture>().HitTest(Input.GetTouch(i).position) && !isJoyStickTouched)
 					{
 						// The position is saved only on a hit, so on mobile the knob tracks the
 						// touch only while it stays over the texture.
@@ -87,7 +87,7 @@ public class PlayerJoyStickMouse : MonoBehaviour {
 			if(Input.GetMouseButtonDown(0)){
 				if(GetComponent<GUITexture>() != null)
 				{
-					if((GetComponent<GUITexture>()).HitTest(Input.mousePosition))
+					if(GetComponent<GUITexture>().HitTest(Input.mousePosition))
 					{
 						isJoyStickTouched = true;
 					}

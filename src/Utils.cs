@@ -37,10 +37,9 @@ public class Utils {
     }
 
     public static void makeMultiresObject(Transform obj) {
-        float x = obj.localScale.x, y = obj.localScale.y;
+        float x = obj.localScale.x;
         // The factor is 1 on a 960x640 screen and grows with wider aspect ratios.
         float xnew = x * 640f/960f * Screen.width/Screen.height;
-        float ynew = y * 960f/640f * Screen.width/Screen.height;
         // Only the x scale and x position are rewritten; y and z keep their values.
         obj.localScale = new Vector3(xnew, obj.localScale.y, obj.localScale.z);
         float xnewPos = obj.localPosition.x *640f/960f * Screen.width/ Screen.height;
