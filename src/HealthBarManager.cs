@@ -98,7 +98,7 @@ public class HealthBarManager : MonoBehaviour {
 		if (healthLevel > StaticVariables.health_level_deer && zeb == true) {
 			zeb = false;
 			slider.value = slider.value - 0.05f;
-			StartCoroutine (NormalizingDear ());
+			StartCoroutine (NormalizingZebra ());
 		}
 		if (slider.value <= 0) {
 			forzeb = true;
@@ -219,7 +219,7 @@ public class HealthBarManager : MonoBehaviour {
 		wol = true;
 	}
 
-	IEnumerator NormalizingDear() {
+	IEnumerator NormalizingZebra() {
 		
 		yield return new WaitForSeconds(zebra.GetComponent<Animation>()["getHit"].length);
 		zeb = true;

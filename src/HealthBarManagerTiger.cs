@@ -142,7 +142,7 @@ public class HealthBarManagerTiger : MonoBehaviour
             zeb = false;
             slider.value -= .05f;
 
-            StartCoroutine(NormalizingDear());
+            StartCoroutine(NormalizingZebra());
 
         }
         // This check runs even when the gate blocked the hit, so an already empty bar sets the
@@ -314,7 +314,7 @@ public class HealthBarManagerTiger : MonoBehaviour
         yield return new WaitForSeconds(wolf.GetComponent<Animation>()["Attack"].length);
         wol = true;
     }
-    IEnumerator NormalizingDear()
+    IEnumerator NormalizingZebra()
     {
         yield return new WaitForSeconds(zebra.GetComponent<Animation>()["getHit"].length);
         zeb = true;
