@@ -34,7 +34,7 @@ public class AttackButtonScript : MonoBehaviour
 	public bool eating, backwrd, check;
 	
 	
-	private DeerBahaviour db;
+	private DeerBahaviour deerBehaviour;
 	
 	//this method is called first
 	void Start()
